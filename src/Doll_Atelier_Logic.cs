@@ -1,0 +1,18 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class Doll_Atelier_Logic : MonoBehaviour
+{
+    // Start is called before the first frame update
+    void Start()
+    {    
+       
+        
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+       
+    }
+}
