@@ -25,11 +25,9 @@ public class Browser_Logic : MonoBehaviour
     }
 
     public void LoadNewPage(GameObject WindowToLaunch) {
-        // Instantiate does not store the new page in WebpageObj, so a second load destroys the
-        // already-destroyed original rather than this page.
         Destroy(WebpageObj);
         // PageAnchor holds a world position but goes through ScreenToWorldPoint here, which treats
         // it as screen coordinates.
-        GameObject Instance = Instantiate(WindowToLaunch, Camera.main.ScreenToWorldPoint(PageAnchor), Quaternion.identity);
+        WebpageObj = Instantiate(WindowToLaunch, Camera.main.ScreenToWorldPoint(PageAnchor), Quaternion.identity);
     }
 }

@@ -7,9 +7,9 @@ using TMPro;
 //This class manages the dialogue UI using a VIDE dialogue tree
 public class DialogueSystemLogic : MonoBehaviour
 {
-    internal Text npcText, npcName, playerText;
+    public Text npcText, npcName, playerText;
 
-    internal GameObject itemPopUp, uiContainer;
+    public GameObject itemPopUp, uiContainer;
     
     bool dialoguePaused;
 

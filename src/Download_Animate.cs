@@ -72,7 +72,7 @@ public class Download_Animate : MonoBehaviour
             // Only the furry download saves the flags to their string form right away.
             GameObject.FindGameObjectWithTag("MainCamera").GetComponent<ReminderHolder>().ConvertDictionaryToString();
         }
-        else if(EventType == -1)
+        else if(EventType == -1 || EventType == -2)
         {
             StartCoroutine(WaitBeforeLoading(4));
         }

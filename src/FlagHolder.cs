@@ -10,7 +10,7 @@ using BrunoMikoski.TextJuicer;
 public class FlagHolder : MonoBehaviour
 {
     [SerializeField]
-    Dictionary<int, int> FlagDict;
+    internal Dictionary<int, int> FlagDict;
 
     public Sender_ID HolderName;
     DialogueSystemLogic_Simple MyDialogue;

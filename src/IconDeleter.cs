@@ -26,9 +26,8 @@ public class IconDeleter : MonoBehaviour
 
     public void DeleteAnIcon()
     {
-        // childCount never drops because icons are only faded, not removed, so this branch repeats
-        // while children remain.
-        if(transform.childCount > 0)
+        // Icons are only faded, not removed, so the count of icons left is Location, not childCount.
+        if(Location >= 0)
         {
             GameObject IconObj = transform.GetChild(Location).gameObject;
             Debug.Log(IconObj);

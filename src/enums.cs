@@ -30,5 +30,6 @@ public enum WindowTypes{
 	Splendid_View,
 	Love_Letter,
 	Dialog,
-	Egg_Friend
+	Egg_Friend,
+	Sound
 }

@@ -1,0 +1,40 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// Each test starts on a new desktop scene with the game's static state as a new run has it and a
+/// save folder of its own; it fails when a script logged an exception, unless it took them.
+/// </summary>
+public abstract class SceneTest : IDisposable
+{
+    protected readonly string SaveFolder = Directory.CreateTempSubdirectory().FullName;
+
+    protected SceneTest()
+    {
+        Host.Reset();
+        Application.persistentDataPath = SaveFolder;
+        ReminderHolder.FlagDatabase.Clear();
+        ReminderHolder.DesktopFiles.Clear();
+        ReminderHolder.DayNumber = 0;
+        ReminderHolder.Graymode = ReminderHolder.ChatOpen = ReminderHolder.Day4Gray2ndChatOpen = false;
+        ReminderHolder.FanficTxt = null;
+        MenuManager.PreviousPWT = WindowTypes.File_Manager;
+        Gray_Activator.GraymodeEntry = false;
+        DesktopScene.Build();
+    }
+
+    /// <summary>The exceptions that scripts logged, taken so that the test may expect them.</summary>
+    protected Exception[] TakeExceptions()
+    {
+        Exception[] taken = Host.Exceptions.ToArray();
+        Host.Exceptions.Clear();
+        return taken;
+    }
+
+    public void Dispose()
+    {
+        Assert.Empty(Host.Exceptions);
+    }
+}
