@@ -93,7 +93,7 @@ public static class DesktopScene
         window.AddComponent<CanvasGroup>();
         window.AddComponent<WindowMovement_Helper>().MenuType = type;
         window.AddComponent<FadeIn>().FadeCurve = AnimationCurve.Linear(0, 0, 1, 1);
-        Child(window, "Window_Main", typeof(CanvasGroup));
+        window.GetComponent<WindowMovement_Helper>().ChildReference = Child(window, "Window_Main", typeof(CanvasGroup), typeof(Text), typeof(Image));
         Child(window, "WindowTitle", typeof(Text));
         window.AddComponent<WindowMovement>();
         return window;
