@@ -39,7 +39,8 @@ public class ReminderHolder : MonoBehaviour
     void Awake()
     {
         DayNumber = SceneDayNumber;
-        // Only a new run starts with no flags, so that is when the saved ones are read back.
+        // Only a new run starts with no flags, so that is when the saved ones are read back. The
+        // save folder is made here too, as Calendar_Logic writes into it.
         if (FlagDatabase.Count == 0)
         {
             ConvertFileToDictionary();
@@ -70,9 +71,10 @@ public class ReminderHolder : MonoBehaviour
         Debug.Log("Saved flags: " + line);
     }
 
+    /// <summary>Reads the flags back from the save, making its folder when there is none yet.</summary>
     void ConvertFileToDictionary()
     {
-        string SaveDest = Application.persistentDataPath + "/SaveGame/Flags";
+        string SaveDest = SavePath() + "/Flags";
         if (File.Exists(SaveDest))
         {
             string FlagConvert;

@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -14,6 +16,16 @@ public abstract class SceneTest : IDisposable
     protected SceneTest()
     {
         Host.Reset();
+        foreach (Type type in typeof(ReminderHolder).Assembly.GetTypes().Where(t => !t.ContainsGenericParameters))
+        {
+            foreach (FieldInfo field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+            {
+                if (typeof(Delegate).IsAssignableFrom(field.FieldType))
+                {
+                    field.SetValue(null, null);
+                }
+            }
+        }
         Application.persistentDataPath = SaveFolder;
         ReminderHolder.FlagDatabase.Clear();
         ReminderHolder.DesktopFiles.Clear();
