@@ -52,8 +52,7 @@ public static class DesktopScene
         Wallpaper = Tagged(Child(Canvas, "Wallpaper", typeof(Image), typeof(CanvasGroup)), "Background");
         Wallpaper.AddComponent<Background_Reset>().FadeCurve = AnimationCurve.Linear(0, 0, 1, 1);
         Child(null, "EventSystem", typeof(EventSystem));
-        MainCamera = Tagged(Child(null, "Main Camera", typeof(Camera), typeof(ReminderHolder), typeof(AlternateLinkHolder)), "MainCamera");
-        MainCamera.AddComponent<GlitchHolder>().SceneTrans = Child(null, "Scene_Transition_Stub");
+        MainCamera = Tagged(Child(null, "Main Camera", typeof(Camera), typeof(ReminderHolder), typeof(AlternateLinkHolder), typeof(GlitchHolder)), "MainCamera");
         Audio = Child(null, "Audio", typeof(AudioSource), typeof(AudioSource));
         SoundEffects = Tagged(Child(Audio, "SoundEffects", typeof(AudioSource), typeof(AudioSource), typeof(AudioSource)), "SoundEffects");
         AudioList sounds = SoundEffects.AddComponent<AudioList>();

@@ -37,6 +37,15 @@ public abstract class SceneTest : IDisposable
         DesktopScene.Build();
     }
 
+    /// <summary>Steps frames until done, for at most the given seconds.</summary>
+    protected static void RunUntil(Func<bool> done, float seconds = 10)
+    {
+        for (int frame = 0; frame < seconds * 60 && !done(); frame++)
+        {
+            Host.Step();
+        }
+    }
+
     /// <summary>The exceptions that scripts logged, taken so that the test may expect them.</summary>
     protected Exception[] TakeExceptions()
     {
