@@ -224,4 +224,152 @@ public class ChatTests : SceneTest
         branches.BranchManager(null, dialogue, new[] { 0, 2, 3 });
         Assert.Equal(expected == 0 ? node : expected, dialogue.nodeData.nodeID);
     }
+
+    [Fact]
+    public void FlagTriggersMakeTheTargetsNextBubbleAndTheSaveKeepsEachContactsFlags()
+    {
+        OpenChat("Wait");
+        RunUntil(() => Names.All(n => Panel(n).MyData != null));
+        FlagHolder laura = Panel("Laura").GetComponent<FlagHolder>();
+        laura.TriggerNextBubble_Jenni(0);
+        Assert.Equal(new[] { "Hi, I'm new here" }, Said("Jenni"));
+        laura.TriggerNextBubble_Laura(7);
+        Assert.Single(Said("Laura"));
+        laura.CheckForFlag(7);
+        Assert.Equal(1, Panel("Laura").MyData.nodeData.nodeID);
+        FlagHolder samuel = Panel("Samuel").GetComponent<FlagHolder>();
+        samuel.TriggerNextBubble_Local(5);
+        Assert.Empty(Said("Samuel"));
+        Assert.True(laura.FlagDict.ContainsKey(5));
+        samuel.TriggerNextBubble_Local(0);
+        Assert.Single(Said("Samuel"));
+        DesktopScene.Child(null, "Power").AddComponent<IconLauncher>().TurnOff();
+        Host.Step();
+        FlagHolder given = DesktopScene.Child(null, "Holder").AddComponent<FlagHolder>();
+        DesktopScene.MainCamera.GetComponent<ReminderHolder>().SaveOrLoadOneFlagSet(Sender_ID.LAURA, given, true);
+        Assert.Equal(new[] { 7, 5 }, given.FlagDict.Keys);
+        Assert.True(Application.IsQuit);
+    }
+
+    static IconReveal Reveal(GameObject where, bool sender)
+    {
+        where.SetActive(false);
+        IconReveal reveal = where.AddComponent<IconReveal>();
+        reveal.SenderOrClient = sender;
+        where.SetActive(true);
+        return reveal;
+    }
+
+    [Fact]
+    public void PixelleIsRevealedOnDayOneAndHerWindowLaunchedAfter()
+    {
+        ReminderHolder.DayNumber = 1;
+        GameObject icon = DesktopScene.Child(DesktopScene.Icons, "Pixelle_Icon", typeof(CanvasGroup));
+        icon.GetComponent<CanvasGroup>().alpha = 0;
+        Reveal(icon, true);
+        GameObject link = DesktopScene.Child(DesktopScene.Canvas, "Secret_Link");
+        link.AddComponent<IconLauncher>().WindowToLaunch = DesktopScene.Window(null, "Pixelle_Window", WindowTypes.Dialog);
+        IconReveal client = Reveal(link, false);
+        OpenChat("Wait");
+        Host.Run(6);
+        client.SendRevealEvent();
+        Assert.Equal(1, icon.GetComponent<CanvasGroup>().alpha);
+        Assert.True(ReminderHolder.FlagDatabase.ContainsKey("Pixelle"));
+        Host.Run(1.1f);
+        Assert.Equal(new[] { "Hi, I'm new here" }, Said("Pixelle"));
+        Host.Run(3);
+        Assert.Equal(2, Said("Pixelle").Length);
+        ReminderHolder.DayNumber = 2;
+        client.SendRevealEvent();
+        Assert.NotNull(GameObject.Find("Pixelle_Window(Clone)"));
+    }
+
+    [Fact]
+    public void TheGrayEntryGlitchesIntoGrayModeAndBack()
+    {
+        Transition Fader(GameObject root, GameObject camera)
+        {
+            GameObject fade = DesktopScene.Child(root, "Scene_Transition", typeof(CanvasGroup), typeof(Image));
+            DesktopScene.Child(fade, "Icon");
+            DesktopScene.Child(fade, "Scene_Transition_Text", typeof(Text));
+            Transition transition = fade.AddComponent<Transition>();
+            transition.timer = 60;
+            transition.TextCamObj = camera;
+            return transition;
+        }
+        foreach (string preset in new[] { "LCD", "LCD_Gray" })
+        {
+            Host.AddAsset("CRT_Filters/" + preset, new Preset { name = preset });
+        }
+        GameObject textCamera = DesktopScene.Child(null, "Text_Camera", typeof(SimpleCRT));
+        textCamera.AddComponent<GlitchCamera>().GlitchMaterial = new Material();
+        GameObject scene = DesktopScene.Child(null, "Scenes");
+        GameObject normal = DesktopScene.Child(scene, "NormalScene"), gray = DesktopScene.Child(scene, "GrayMode");
+        GlitchHolder glitch = DesktopScene.MainCamera.GetComponent<GlitchHolder>();
+        glitch.SceneTrans = Fader(normal, textCamera).gameObject;
+        glitch.SceneTransGray = Fader(gray, textCamera).gameObject;
+        gray.SetActive(false);
+        OpenChat("Wait");
+        GameObject.Find("JohnPanel").AddComponent<Gray_Activator>().EnableGraymodeEntry();
+        Assert.True(Gray_Activator.GraymodeEntry);
+        Assert.Equal("1", Panel("John").NotificationBubble.GetComponentInChildren<Text>().text);
+        Host.Step();
+        DesktopScene.Child(null, "Contacts").AddComponent<ChatEventSender>().JohnActivate();
+        Host.Run(1.1f);
+        Assert.True(gray.activeSelf);
+        Assert.False(normal.activeSelf);
+        Assert.True(ReminderHolder.Graymode);
+        Assert.Equal("LCD_Gray", textCamera.GetComponent<SimpleCRT>().curPreset.name);
+        Assert.Equal(DesktopScene.MainCamera.GetComponent<AlternateLinkHolder>().AndyGlitch, glitch.GlitchMaterial);
+        glitch.GlitchFadeTransition();
+        Host.Run(1.1f);
+        Assert.True(normal.activeSelf);
+        Assert.False(ReminderHolder.Graymode || Gray_Activator.GraymodeEntry);
+        Assert.Equal(1, textCamera.GetComponent<GlitchCamera>().GlitchMaterial.GetFloat("_WrapDispCoords"));
+        Assert.True(DesktopScene.Audio.GetComponents<AudioSource>()[1].isPlaying);
+    }
+
+    [Fact]
+    public void TheGlitchCameraStartsCalmAndStepsUpAndDown()
+    {
+        GlitchCamera glitch = DesktopScene.Child(null, "Text_Camera").AddComponent<GlitchCamera>();
+        Material material = glitch.GlitchMaterial = new Material();
+        Host.Step();
+        Assert.Equal(new[] { 0.1f, 0.09f, 0.02f, 0 }, new[] { "_GlitchInterval", "_DispIntensity", "_ColorIntensity", "_DispGlitchOn" }.Select(material.GetFloat));
+        glitch.GlitchFadeUp();
+        Assert.Equal(new[] { 0.05f, 0.16f, 0.09f }, new[] { "_GlitchInterval", "_DispIntensity", "_ColorIntensity" }.Select(f => (float)System.Math.Round(material.GetFloat(f), 4)));
+        Assert.True(glitch.StartIntenisfy);
+        glitch.GlitchFadeDown();
+        Assert.Equal(0.1f, material.GetFloat("_GlitchInterval"), 4);
+        Assert.True(glitch.StopIntenisfy);
+    }
+
+    [Fact]
+    public void TheDialogueUIShowsADialogueAndHidesAtItsEnd()
+    {
+        GameObject window = DesktopScene.Window(DesktopScene.WindowInFocus, "Talk", WindowTypes.Dialog);
+        DialogueSystemLogic talk = DesktopScene.Child(window.transform.Find("Window_Main").gameObject, "Dialogue").AddComponent<DialogueSystemLogic>();
+        talk.npcText = DesktopScene.Child(window, "NPC", typeof(Text)).GetComponent<Text>();
+        talk.npcName = DesktopScene.Child(window, "Name", typeof(Text)).GetComponent<Text>();
+        talk.uiContainer = DesktopScene.Child(window, "UI");
+        talk.uiContainer.SetActive(false);
+        VIDE_Assign chat = DesktopScene.Child(window, "Assign").AddComponent<VIDE_Assign>();
+        chat.assignedDialogue = "Chat";
+        Host.Step();
+        talk.Begin(chat);
+        Assert.True(talk.uiContainer.activeSelf);
+        Assert.Equal("Hey, are you there?", VD.nodeData.comments[VD.nodeData.commentIndex]);
+        Input.PressKey(KeyCode.S);
+        Host.Step();
+        Assert.Equal(0, VD.nodeData.commentIndex);
+        talk.CallNext();
+        Assert.Equal(2, talk.CurrentDelay);
+        talk.CallNext();
+        Assert.True(VD.nodeData.isPlayer);
+        talk.CallNext();
+        Assert.Equal("Here it is.", VD.nodeData.comments[0]);
+        talk.CallNext();
+        Assert.False(talk.uiContainer.activeSelf);
+        Assert.False(VD.isActive);
+    }
 }
