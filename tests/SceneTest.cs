@@ -15,6 +15,12 @@ public abstract class SceneTest : IDisposable
 
     protected SceneTest()
     {
+        NewRun();
+    }
+
+    /// <summary>What a new run of the game starts from, keeping the save folder.</summary>
+    protected void NewRun()
+    {
         Host.Reset();
         foreach (Type type in typeof(ReminderHolder).Assembly.GetTypes().Where(t => !t.ContainsGenericParameters))
         {
@@ -35,6 +41,17 @@ public abstract class SceneTest : IDisposable
         MenuManager.PreviousPWT = WindowTypes.File_Manager;
         Gray_Activator.GraymodeEntry = false;
         DesktopScene.Build();
+    }
+
+    /// <summary>Adds a component to an inactive object, sets it up, then lets the object come to life.</summary>
+    protected static T Added<T>(GameObject where, Action<T> setUp) where T : Component
+    {
+        bool active = where.activeSelf;
+        where.SetActive(false);
+        T component = where.AddComponent<T>();
+        setUp(component);
+        where.SetActive(active);
+        return component;
     }
 
     /// <summary>Steps frames until done, for at most the given seconds.</summary>

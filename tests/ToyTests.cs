@@ -11,17 +11,6 @@ public class ToyTests : SceneTest
 
     static Sprite[] Sprites(string name, int count) { return Enumerable.Range(0, count).Select(x => new Sprite { name = name + x }).ToArray(); }
 
-    /// <summary>Adds a component to an inactive object, sets it up, then lets the object come to life.</summary>
-    static T Added<T>(GameObject where, Action<T> setUp) where T : Component
-    {
-        bool active = where.activeSelf;
-        where.SetActive(false);
-        T component = where.AddComponent<T>();
-        setUp(component);
-        where.SetActive(active);
-        return component;
-    }
-
     Doll_Logic Doll()
     {
         GameObject camera = DesktopScene.Tagged(DesktopScene.Child(null, "Texture_Camera", typeof(SimpleCRT)), "TextureCamera");
