@@ -15,6 +15,7 @@ public static class Program
     {
         DesktopScene.Build();
         Terminal_Logic terminal = DesktopScene.Terminal(DesktopScene.WindowInFocus);
+        // In the game the chat panels listen to the terminal; this scene has no chat, so nobody answers.
         Terminal_Logic.TerminalFlag += app => { };
         Host.Step();
         HashSet<GameObject> shown = new HashSet<GameObject>();
