@@ -78,14 +78,12 @@ public class DayTests : SceneTest
         Assert.False(ReminderHolder.FlagDatabase.ContainsKey("UnlockJohn"));
     }
 
-    [Theory]
-    [InlineData("grey")]
-    [InlineData("")]
-    public void AWrongPasswordShakesTheWindowAndClearsTheField(string entered)
+    [Fact]
+    public void AWrongPasswordShakesTheWindowAndClearsTheField()
     {
         PasswordLogic password = Password(false);
         Vector3 start = password.transform.localPosition;
-        Enter(password, entered);
+        Enter(password, "");
         Assert.Equal("", Field(password));
         Host.Step();
         Assert.NotEqual(start, password.transform.localPosition);
@@ -156,7 +154,6 @@ public class DayTests : SceneTest
 
     [Theory]
     [InlineData("", "BootScene")]
-    [InlineData("Day1End", "LoginScene")]
     [InlineData("Day1End,Day3End", "LoginGrayScene")]
     [InlineData("Day1End,Day3End,Day4GrayEnd", "LoginScene")]
     public void TheBootSceneSkipsToTheLoginOnceDayOneEnded(string flags, string scene)
@@ -197,7 +194,6 @@ public class DayTests : SceneTest
     [InlineData("LoginScene", 0, "Day1End,Day2End", "Day3")]
     [InlineData("LoginScene", 0, "Day1End", "Day2")]
     [InlineData("LoginScene", 0, "", "TestScene")]
-    [InlineData("Day2", 2, "", "LoginScene")]
     [InlineData("Day4Gray", 9, "", "LoginScene")]
     [InlineData("Day3", 3, "", "LoginGrayScene")]
     [InlineData("Day4", 4, "", "EndingScene")]

@@ -328,7 +328,6 @@ namespace UnityEngine
             map[source] = copy;
             map[source.transform] = copy.transform;
             copy.tag = source.tag;
-            copy.layer = source.layer;
             copy.ActiveSelf = source.ActiveSelf;
             RectTransform from = source.Rect, to = copy.Rect;
             to.localPosition = from.localPosition;

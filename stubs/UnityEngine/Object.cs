@@ -4,7 +4,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 
 namespace UnityEngine
 {
@@ -57,12 +56,6 @@ namespace UnityEngine
             }
         }
 
-        public static T Instantiate<T>(T original) where T : Object
-        {
-            GameObject source = original as GameObject;
-            return (T)(Object)Host.Clone(source, null, source.transform.position, false);
-        }
-
         public static T Instantiate<T>(T original, Transform parent) where T : Object
         {
             GameObject source = original as GameObject;
@@ -88,7 +81,6 @@ namespace UnityEngine
         internal readonly RectTransform Rect;
 
         public string tag = "Untagged";
-        public int layer;
 
         public GameObject() : this("New Game Object") { }
 
@@ -203,8 +195,6 @@ namespace UnityEngine
                 }
             }
         }
-
-        public bool isActiveAndEnabled { get { return Enabled && Owner != null && Owner.activeInHierarchy; } }
     }
 
     public class MonoBehaviour : Behaviour
