@@ -133,7 +133,7 @@ public class DayTests : SceneTest
         Host.Step();
         Assert.Equal("Egg Friend", DesktopScene.Icons.transform.GetChild(0).GetChild(0).GetComponent<Text>().text);
         Assert.True(File.Exists(SaveFolder + "/SaveGame/EggFriend"));
-        Assert.True(DesktopScene.SoundEffects.GetComponents<AudioSource>().Any(s => s.clip.name == "Sound6"));
+        Assert.True(Played(6));
         Host.Run(0.6f);
         Assert.InRange(bar.GetComponent<CanvasGroup>().alpha, 0, 0.05f);
     }
@@ -244,7 +244,7 @@ public class DayTests : SceneTest
         Assert.Equal(flag + ":1", SavedFlags(SaveFolder));
         Host.Run(0.5f);
         Assert.Equal(ends, SceneManager.GetActiveScene().name != "Day");
-        Assert.Equal(!ends, DesktopScene.SoundEffects.GetComponents<AudioSource>().Any(s => s.clip != null && s.clip.name == "Sound7"));
+        Assert.Equal(!ends, Played(7));
     }
 
     [Fact]

@@ -25,11 +25,6 @@ public class DesktopTests : SceneTest
 
     static string Title(Transform window) { return window.Find("WindowTitle").GetComponent<Text>().text; }
 
-    static AudioSource Playing(int sound)
-    {
-        return DesktopScene.SoundEffects.GetComponents<AudioSource>().FirstOrDefault(s => s.isPlaying && s.clip == DesktopScene.SoundEffects.GetComponent<AudioList>().myAudioClipsList[sound]);
-    }
-
     [Fact]
     public void DoubleClickedIconsLaunchTheirWindowsOnceACooldown()
     {
@@ -96,7 +91,7 @@ public class DesktopTests : SceneTest
         Host.Step();
         commands.WindowCloser();
         Host.Step();
-        Assert.NotNull(Playing(2));
+        Assert.True(Played(2));
         GameObject window = DesktopScene.Window(DesktopScene.WindowInFocus, "Browser", WindowTypes.Web_Browser);
         window.transform.Find("WindowTitle").GetComponent<Text>().text = "Browser";
         Host.Step();
@@ -193,7 +188,7 @@ public class DesktopTests : SceneTest
         Input.PressMouseButton(0);
         Host.Step();
         Assert.Equal(mouse.Mouse_Click, Cursor.Current);
-        Assert.NotNull(Playing(3));
+        Assert.True(Played(3));
         Host.Step();
         Assert.Equal(mouse.Mouse_Normal, Cursor.Current);
         Host.Run(0.4f);
@@ -284,7 +279,7 @@ public class DesktopTests : SceneTest
         deleter.IconCurve = AnimationCurve.Linear(0, 0, 1, 1);
         Host.Step();
         deleter.DeleteAnIcon();
-        Assert.NotNull(Playing(2));
+        Assert.True(Played(2));
         Host.Run(0.6f);
         Assert.Equal(0, panel.transform.GetChild(8).GetComponent<CanvasGroup>().alpha);
         Assert.Equal(1, panel.transform.GetChild(7).GetComponent<CanvasGroup>().alpha);

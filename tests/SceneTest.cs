@@ -54,6 +54,12 @@ public abstract class SceneTest : IDisposable
         return component;
     }
 
+    /// <summary>Whether one of the three sound effect sources was last given this sound.</summary>
+    protected static bool Played(int sound)
+    {
+        return DesktopScene.SoundEffects.GetComponents<AudioSource>().Any(s => s.clip != null && s.clip.name == "Sound" + sound);
+    }
+
     /// <summary>Steps frames until done, for at most the given seconds.</summary>
     protected static void RunUntil(Func<bool> done, float seconds = 10)
     {
@@ -73,6 +79,7 @@ public abstract class SceneTest : IDisposable
 
     public void Dispose()
     {
+        Directory.Delete(SaveFolder, true);
         Assert.Empty(Host.Exceptions);
     }
 }

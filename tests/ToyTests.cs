@@ -187,11 +187,6 @@ public class ToyTests : SceneTest
         Host.Run(2);
     }
 
-    static AudioSource Played(int sound)
-    {
-        return DesktopScene.SoundEffects.GetComponents<AudioSource>().FirstOrDefault(s => s.clip != null && s.clip.name == "Sound" + sound);
-    }
-
     [Fact]
     public void TheEggFriendsMenuMovesSelectsAndGoesHome()
     {
@@ -239,7 +234,7 @@ public class ToyTests : SceneTest
         Assert.False(egg.TextObj.GetComponent<Text>().enabled);
         PlayRound(egg, right);
         Assert.Equal(mood, egg.FriendObj.GetComponent<Animator>().CurrentState);
-        Assert.NotNull(Played(sound));
+        Assert.True(Played(sound));
         Assert.Equal(happier, Field(egg, "Happiness"));
     }
 
@@ -325,7 +320,7 @@ public class ToyTests : SceneTest
         IconLauncher bar = DesktopScene.Child(null, "Cat_Bar").AddComponent<IconLauncher>();
         Host.Step();
         bar.CatToggle();
-        Assert.NotNull(Played(4));
+        Assert.True(Played(4));
         bar.CatToggle();
         Host.Run(10.1f);
         Assert.Equal(2, anim.GetInteger("State"));
