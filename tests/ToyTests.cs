@@ -23,23 +23,16 @@ public class ToyTests : SceneTest
         {
             typeof(Doll_Logic).GetField(part + "Obj").SetValue(logic, DesktopScene.Child(doll, part, typeof(Image)).GetComponent<Image>());
         }
-        logic.Hair = Sprites("Hair", 4).ToList();
-        logic.Tops = Sprites("Top", 3).ToList();
-        logic.Bottoms = Sprites("Bottom", 4).ToList();
-        logic.Bodies = Sprites("Body", 2).ToList();
-        logic.Acc1 = Sprites("Acc1", 2).ToList();
-        logic.Acc2 = Sprites("Acc2", 2).ToList();
-        logic.Acc3 = Sprites("Acc3", 2).ToList();
-        logic.SecretAcc = Sprites("SecretAcc", 1).ToList();
-        logic.SecretTops = Sprites("SecretTop", 1).ToList();
-        logic.SecretBottoms = Sprites("SecretBottom", 1).ToList();
-        logic.FurryAcc1 = Sprites("FurryAcc1", 1).ToList();
-        logic.FurryAcc2 = Sprites("FurryAcc2", 1).ToList();
-        logic.FurryAcc3 = Sprites("FurryAcc3", 1).ToList();
+        // Each list's sprites are named after it: Tops holds Tops0, Tops1 and Tops2.
+        foreach ((string list, int count) in new[] { ("Hair", 4), ("Tops", 3), ("Bottoms", 4), ("Bodies", 2), ("Acc1", 2), ("Acc2", 2), ("Acc3", 2) })
+        {
+            typeof(Doll_Logic).GetField(list).SetValue(logic, Sprites(list, count).ToList());
+        }
+        foreach (string list in new[] { "SecretAcc", "SecretTops", "SecretBottoms", "FurryAcc1", "FurryAcc2", "FurryAcc3", "SuperSecretHair", "SuperSecretTops", "SuperSecretBottoms" })
+        {
+            typeof(Doll_Logic).GetField(list).SetValue(logic, Sprites(list, 1).ToList());
+        }
         logic.FurryBod = new Sprite { name = "FurryBody" };
-        logic.SuperSecretHair = Sprites("SuperHair", 1).ToList();
-        logic.SuperSecretTops = Sprites("SuperTop", 1).ToList();
-        logic.SuperSecretBottoms = Sprites("SuperBottom", 1).ToList();
         logic.FileName = "Doll";
         logic.NewFileName = "My doll";
         logic.IconPrefab = DesktopScene.Prefab("ImageIcon", typeof(Image), typeof(IconLauncher));
@@ -63,14 +56,14 @@ public class ToyTests : SceneTest
         doll.Acc1Down();
         doll.Acc2Down();
         doll.Acc3Down();
-        Assert.Equal(new[] { "Top2", "Bottom3", "Body1", "Acc11", "Acc21", "Acc31" }, new[] { doll.TopObj, doll.BottomObj, doll.BodyObj, doll.Acc1Obj, doll.Acc2Obj, doll.Acc3Obj }.Select(i => i.sprite.name));
+        Assert.Equal(new[] { "Tops2", "Bottoms3", "Bodies1", "Acc11", "Acc21", "Acc31" }, new[] { doll.TopObj, doll.BottomObj, doll.BodyObj, doll.Acc1Obj, doll.Acc2Obj, doll.Acc3Obj }.Select(i => i.sprite.name));
         doll.TopUp();
         doll.BottomUp();
         doll.BodyUp();
         doll.Acc1Up();
         doll.Acc2Up();
         doll.Acc3Up();
-        Assert.Equal(new[] { "Top0", "Bottom0", "Body0", "Acc10", "Acc20", "Acc30" }, new[] { doll.TopObj, doll.BottomObj, doll.BodyObj, doll.Acc1Obj, doll.Acc2Obj, doll.Acc3Obj }.Select(i => i.sprite.name));
+        Assert.Equal(new[] { "Tops0", "Bottoms0", "Bodies0", "Acc10", "Acc20", "Acc30" }, new[] { doll.TopObj, doll.BottomObj, doll.BodyObj, doll.Acc1Obj, doll.Acc2Obj, doll.Acc3Obj }.Select(i => i.sprite.name));
     }
 
     [Fact]
@@ -82,9 +75,9 @@ public class ToyTests : SceneTest
         }
         Doll_Logic doll = Doll();
         Assert.Equal(new[] { "Acc10", "Acc11", "SecretAcc0", "FurryAcc10" }, doll.Acc1.Select(s => s.name));
-        Assert.Equal(new[] { "Top0", "Top1", "Top2", "SecretTop0", "SuperTop0" }, doll.Tops.Select(s => s.name));
-        Assert.Equal("SuperBottom0", doll.Bottoms.Last().name);
-        Assert.Equal("SuperHair0", doll.Hair.Last().name);
+        Assert.Equal(new[] { "Tops0", "Tops1", "Tops2", "SecretTops0", "SuperSecretTops0" }, doll.Tops.Select(s => s.name));
+        Assert.Equal("SuperSecretBottoms0", doll.Bottoms.Last().name);
+        Assert.Equal("SuperSecretHair0", doll.Hair.Last().name);
         Assert.Equal("FurryBody", doll.Bodies.Last().name);
         Assert.Equal("FurryAcc30", doll.Acc3.Last().name);
     }
