@@ -69,7 +69,7 @@ public class Calendar_Logic : MonoBehaviour
         string LineToConvert = GetLine(ReminderEntries);
 
         
-        // The SaveGame folder must already exist, or File.Create throws.
+        // ReminderHolder makes the SaveGame folder when the game starts, so File.Create finds it.
         string DestinationPath = Application.persistentDataPath + "/SaveGame/Reminders";
         FileStream Destination = File.Create(DestinationPath);
         BinaryWriter bw = new BinaryWriter(Destination);

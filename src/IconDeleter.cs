@@ -26,7 +26,8 @@ public class IconDeleter : MonoBehaviour
 
     public void DeleteAnIcon()
     {
-        // Icons are only faded, not removed, so the count of icons left is Location, not childCount.
+        // Icons are only faded, not removed, so childCount never drops: child Location is the next
+        // to fade, and below 0 none is left.
         if(Location >= 0)
         {
             GameObject IconObj = transform.GetChild(Location).gameObject;

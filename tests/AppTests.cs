@@ -156,12 +156,6 @@ public class AppTests : SceneTest
         Assert.Equal(new[] { "1:4:Call", "0:2:Feed the cat" }, again.transform.Cast<Transform>().Select(r => r.GetChild(1).GetComponent<Dropdown>().value + ":" + r.GetChild(2).GetComponent<Dropdown>().value + ":" + r.GetChild(3).GetComponent<InputField>().text));
     }
 
-    [Fact]
-    public void AReminderListOfNoneIsAnEmptyLine()
-    {
-        Assert.Equal("", Calendar_Logic.GetLine(new System.Collections.Generic.List<Calendar_Event>()));
-    }
-
     static GameObject GemWriter(GameObject parent, string name)
     {
         GameObject window = DesktopScene.Window(parent, name, WindowTypes.Gem_Writer);

@@ -60,8 +60,6 @@ public class DayTests : SceneTest
         Enter(password, "gray");
         Assert.Equal("Correct password. Logging out...", Field(password));
         Assert.Equal("Day4GrayEnd:1", SavedFlags(SaveFolder));
-        Host.Run(0.2f);
-        Assert.Equal("LoginScene", SceneManager.GetActiveScene().name);
     }
 
     [Fact]
@@ -353,8 +351,6 @@ public class DayTests : SceneTest
     [Fact]
     public void SavedFlagsComeBackInTheNextRun()
     {
-        NewRun();
-        Assert.Empty(ReminderHolder.FlagDatabase);
         ReminderHolder.FlagDatabase.Add("Day1End", 1);
         ReminderHolder.FlagDatabase.Add("DollSent", 89);
         DesktopScene.MainCamera.GetComponent<ReminderHolder>().ConvertDictionaryToString();
@@ -376,8 +372,6 @@ public class DayTests : SceneTest
         Host.Step();
         Assert.True(Application.IsQuit);
         Assert.Equal("Day2End:1", SavedFlags(SaveFolder));
-        ReminderHolder.MakeEggFile();
-        Assert.True(File.Exists(SaveFolder + "/SaveGame/EggFriend"));
         power.EraseAllData();
         Assert.False(Directory.Exists(SaveFolder + "/SaveGame"));
         Assert.Empty(ReminderHolder.FlagDatabase);

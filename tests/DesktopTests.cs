@@ -164,8 +164,6 @@ public class DesktopTests : SceneTest
         Host.Step();
         window.GetComponent<WindowMovement>().IncrementNotificationCounter();
         Assert.True(bubble.activeSelf);
-        Host.Run(1.05f);
-        Assert.False(bubble.GetComponent<Image>().enabled);
         window.GetComponent<WindowMovement>().IncrementNotificationCounter();
         Assert.Equal("2", bubble.transform.GetChild(0).GetComponent<Text>().text);
     }

@@ -7,7 +7,7 @@ using Xunit;
 
 /// <summary>
 /// Each test starts on a new desktop scene with the game's static state as a new run has it and a
-/// save folder of its own; it fails when a script logged an exception, unless it took them.
+/// save folder of its own; it fails when a script logged an exception.
 /// </summary>
 public abstract class SceneTest : IDisposable
 {
@@ -67,14 +67,6 @@ public abstract class SceneTest : IDisposable
         {
             Host.Step();
         }
-    }
-
-    /// <summary>The exceptions that scripts logged, taken so that the test may expect them.</summary>
-    protected Exception[] TakeExceptions()
-    {
-        Exception[] taken = Host.Exceptions.ToArray();
-        Host.Exceptions.Clear();
-        return taken;
     }
 
     public void Dispose()

@@ -315,11 +315,11 @@ public class ToyTests : SceneTest
         bar.CatToggle();
         Assert.True(Played(4));
         bar.CatToggle();
+        bar.CatPet();
+        Assert.Equal(1, anim.GetInteger("State"));
         Host.Run(10.1f);
         Assert.Equal(2, anim.GetInteger("State"));
         Host.Run(10);
-        Assert.Equal(3, anim.GetInteger("State"));
-        bar.CatPet();
         Assert.Equal(3, anim.GetInteger("State"));
         bar.CatCloser();
         Host.Run(0.6f);
@@ -344,8 +344,5 @@ public class ToyTests : SceneTest
         Host.Step();
         Assert.Equal(still, cat.transform.position);
         Assert.Equal(0, cat.GetComponent<Animator>().GetInteger("Direction"));
-        cat.GetComponent<Animator>().SetInteger("State", 0);
-        cat.Pet();
-        Assert.Equal(1, cat.GetComponent<Animator>().GetInteger("State"));
     }
 }

@@ -271,7 +271,7 @@ namespace UnityEngine
 
         static bool IsEngineType(Type t)
         {
-            return t.Assembly == typeof(Host).Assembly && t.Namespace != null && (t.Namespace.StartsWith("UnityEngine") || t.Namespace == "TMPro") || t.Namespace == null && t.Name == "SimpleCRT";
+            return t.Assembly == typeof(Host).Assembly && t.Namespace != null && (t.Namespace.StartsWith("UnityEngine") || t.Namespace == "TMPro");
         }
 
         static IEnumerable<FieldInfo> SerializedFields(Type type)

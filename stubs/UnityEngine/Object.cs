@@ -217,14 +217,6 @@ namespace UnityEngine
             }
         }
 
-        public void StopCoroutine(Coroutine routine)
-        {
-            if (routine != null)
-            {
-                routine.Stopped = true;
-            }
-        }
-
         public void StopAllCoroutines()
         {
             foreach (Coroutine c in Host.Routines.Where(r => r.Owner == this))

@@ -104,5 +104,4 @@ namespace UnityEngine.SceneManagement
 
 namespace UnityEngine.Events
 {
-    public delegate void UnityAction();
 }
