@@ -41,7 +41,7 @@ public class MenuManager : MonoBehaviour
         {
             Destroy(CurrentMenu);
 
-            // Splendid_View, Love_Letter and Dialog reuse the default bar SMB_0; a type not listed
+            // Splendid_View, Love_Letter, Dialog and Sound reuse the default bar SMB_0; a type not listed
             // here leaves CurrentMenu as the destroyed object.
             switch(PWT)
             {
@@ -82,6 +82,7 @@ public class MenuManager : MonoBehaviour
                     break;
 
                 case WindowTypes.Dialog:
+                case WindowTypes.Sound:
                     CurrentMenu = Instantiate(SMB_0, new Vector3(0, 4.75f, 0), Quaternion.identity);
                     break;
 

@@ -57,7 +57,9 @@ public class WindowMovement : EventTrigger
         SFXObj = GameObject.FindGameObjectWithTag("SoundEffects").GetComponent<AudioList>() as AudioList;
         SFXObj.PlayGivenSound(1);
 
-        // A new window takes focus as soon as it is made.
+        // A new window takes focus as soon as it is made. A launcher or a copied window may have
+        // marked it in focus already, so it is cleared first and the others are told once.
+        isInFocus = false;
         WindowFocusIn();
 
     }

@@ -103,8 +103,9 @@ public class DesktopTests : SceneTest
         Assert.Equal(new Vector3(0, 150, 0), window.transform.localPosition);
         commands.WindowDuplicator();
         Host.Step();
-        Assert.Equal(2, Focused().Count(w => w.name.StartsWith("Browser")));
         GameObject duplicate = DesktopScene.SystemBar.GetComponent<MenuManager>().CurrentWindow;
+        Assert.Equal(new[] { duplicate.transform }, Focused());
+        Assert.False(window.GetComponent<WindowMovement>().isInFocus);
         Assert.Equal("Browser", Title(duplicate.transform));
         commands.WindowCloser();
         Host.Run(0.6f);
@@ -138,6 +139,11 @@ public class DesktopTests : SceneTest
         second.GetComponent<WindowMovement>().OnPointerClick(onChat);
         Assert.True(second.transform.Find("Window_Main").gameObject.activeSelf);
         Assert.Equal(0, second.transform.Find("Window_Main").GetComponent<CanvasGroup>().alpha);
+        DoubleClick(Icon(DesktopScene.Window(null, "Picture", WindowTypes.Splendid_View), "Picture"));
+        Host.Step();
+        Assert.Equal("Picture", Title(Focused().Single()));
+        Assert.Equal(DesktopScene.WindowHolder.transform, second.transform.parent);
+        Assert.False(second.GetComponent<WindowMovement>().isInFocus);
     }
 
     [Fact]
@@ -197,6 +203,17 @@ public class DesktopTests : SceneTest
         Host.Run(0.4f);
         Assert.False(menus[0].transform.GetChild(0).gameObject.activeSelf);
         Assert.Equal("SMB_0(Clone)", DesktopScene.SystemBar.GetComponent<MenuManager>().CurrentMenu.name);
+        DesktopScene.Window(DesktopScene.WindowInFocus, "Chat", WindowTypes.Chat);
+        Host.Step();
+        GameObject player = DesktopScene.Window(DesktopScene.WindowInFocus, "Player", WindowTypes.Sound);
+        Host.Step();
+        GameObject bar = DesktopScene.SystemBar.GetComponent<MenuManager>().CurrentMenu;
+        Assert.Equal("SMB_0(Clone)", bar.name);
+        IconLauncher close = DesktopScene.Child(bar.transform.Find("File").gameObject, "Close").AddComponent<IconLauncher>();
+        Host.Step();
+        close.WindowCloser();
+        Host.Run(0.6f);
+        Assert.True(player == null);
     }
 
     static MenuLauncher Menu(string name)

@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 
@@ -17,8 +18,15 @@ public class TerminalTests : SceneTest
         Host.Step();
     }
 
+    WindowMovement Window { get { return Terminal.transform.parent.parent.parent.parent.GetComponent<WindowMovement>(); } }
+
+    /// <summary>Types a line and enters it, clicking the terminal back into focus first, as a player would.</summary>
     string Type(string line)
     {
+        if (!Window.isInFocus)
+        {
+            Window.OnPointerClick(new PointerEventData { pointerPressRaycast = new RaycastResult { gameObject = Terminal.InputFieldObj } });
+        }
         Terminal.InputFieldObj.GetComponent<InputField>().text = line;
         Input.PressKey(KeyCode.Return);
         Host.Step();
@@ -48,6 +56,7 @@ public class TerminalTests : SceneTest
         GameObject window = GameObject.Find("Gem_Writer(Clone)");
         Assert.Equal("Gem Writer", window.transform.Find("WindowTitle").GetComponent<Text>().text);
         Assert.Equal(DesktopScene.WindowInFocus.transform, window.transform.parent);
+        Assert.Equal(DesktopScene.WindowHolder.transform, Window.transform.parent);
         Host.Run(2);
         Assert.Equal("Executing application Doll_Atelier", Type("./Alex/Applications/Doll_Atelier.play"));
         int lines = Terminal.transform.childCount;
