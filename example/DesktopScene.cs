@@ -116,7 +116,7 @@ public static class DesktopScene
         {
             "ls", "ls /Alex/Applications", "ls /Alex/Documents", "ls /Alex/Pictures", "ls /Alex", "ls /John", "su ",
             "ls /John/Applications", "ls /John/Documents", "ls /John/Documents/work", "ls /John/Documents/other",
-            "/Documents/other/REMINDER.txt", "su", "/Applications/M.Net_Chat.play", "/Documents/work/proposal.txt", "help",
+            "/Documents/other/REMINDER.txt", "su", "/Applications/M.Net_Chat_Session.play", "/Documents/work/proposal.txt", "help",
             "./ProtoGirl.play", "./CutiePatootie.play", "./BigHead.play", "./Track44.play", "ls /Desktop"
         }).ToList();
         terminal.AppsToLaunch = apps.Concat(new[] { "REMINDER", "proposal", "M.Net_Chat" }).Select(a => Window(null, a, WindowTypes.Dialog)).ToArray();

@@ -85,8 +85,8 @@ public class Calendar_Logic : MonoBehaviour
             StringBuilder line = new StringBuilder();
             foreach (var item in CalEvents)
             {
-                // Produces "a:b:text,a:b:text". Text containing ':' or ',' will shift the fields
-                // when the file is read back.
+                // Produces "a:b:text,a:b:text". Text containing ',' splits its reminder when the
+                // file is read back; a ':' stays in the text.
                 line.Append(item.Info[0]).Append(":").Append(item.Info[1]).Append(":").Append(item.Info[2]).Append(',');
             }
             string FlagCheck = line.ToString();
@@ -110,19 +110,16 @@ public class Calendar_Logic : MonoBehaviour
         }
 
         void FillReminders(string f) {
-            // RemoveEmptyEntries drops an empty text field, so a reminder with no text shifts
-            // every later triple out of place.
-            string[] FlagListRaw = f.Split (new char[] { ':', ',' }, StringSplitOptions.RemoveEmptyEntries);
-            // Reads three fields per reminder. For example, "1:4:Call" gives dropdown values 1 and
-            // 4 and the text "Call". A trailing partial triple would index past the end of the
-            // array.
-            for (int x = 0; x < FlagListRaw.Length; x+= 3) {
+            // Reads three fields per reminder, the text last, so it may be empty or hold ':'. For
+            // example, "1:4:Call" gives dropdown values 1 and 4 and the text "Call".
+            foreach (string Reminder in f.Split (new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries)) {
+                string[] FlagListRaw = Reminder.Split (new char[] { ':' }, 3);
                 GameObject Instance = Instantiate(CalPref, Vector3.zero, Quaternion.identity);
                 Instance.transform.SetParent(transform);
                 Instance.transform.localScale = Vector3.one;
-                string AMstring = FlagListRaw[x];
-                string DayString = FlagListRaw[x+1];
-                string IDToApply = FlagListRaw[x+2];
+                string AMstring = FlagListRaw[0];
+                string DayString = FlagListRaw[1];
+                string IDToApply = FlagListRaw[2];
                 int AMOrPos = Int32.Parse (AMstring);
                 int DayNum = Int32.Parse (DayString);
                 Instance.transform.GetChild(1).GetComponent<Dropdown>().value = AMOrPos;

@@ -169,13 +169,13 @@ public class Gem_Writer_Logic : MonoBehaviour
         int WordCount = mc.Count;
         Debug.Log("Word Count: " + WordCount);
 
-        // Only the first missing tier is added: 1500 words or more gives Fanfic_Max; 1300 to 1499
-        // gives Fanfic_Med; anything else Fanfic_Min.
-        if (WordCount >= 1500 && !ReminderHolder.FlagDatabase.ContainsKey("Fanfic_Max"))
-            ReminderHolder.FlagDatabase.Add("Fanfic_Max", 1);
-        else if (WordCount >= 1300 && !ReminderHolder.FlagDatabase.ContainsKey("Fanfic_Med"))
-            ReminderHolder.FlagDatabase.Add("Fanfic_Med", 1);
-        else if (!ReminderHolder.FlagDatabase.ContainsKey("Fanfic_Min"))
-            ReminderHolder.FlagDatabase.Add("Fanfic_Min", 1);
+        // The tier comes from the word count alone, and sharing again keeps one flag for it: 1500
+        // words or more gives Fanfic_Max; 1300 to 1499 gives Fanfic_Med; anything else Fanfic_Min.
+        if (WordCount >= 1500)
+            ReminderHolder.FlagDatabase["Fanfic_Max"] = 1;
+        else if (WordCount >= 1300)
+            ReminderHolder.FlagDatabase["Fanfic_Med"] = 1;
+        else
+            ReminderHolder.FlagDatabase["Fanfic_Min"] = 1;
     }
 }

@@ -50,7 +50,9 @@ public class Panel_Logic : MonoBehaviour
     {
         if (PreviousPanelObj != null)
         {
+            GameObject LeftPanelPref = StoredPanelPref;
             LoadNewPage(PreviousPanelObj);
+            NextPanelObj = LeftPanelPref;
         }
         else
         {
@@ -59,7 +61,7 @@ public class Panel_Logic : MonoBehaviour
     }
 
     /// <summary>
-    /// Forward clears its slot after use, so it works once until another page load refills it.
+    /// Forward clears its slot after use, so it works once until Back refills it.
     /// </summary>
     public void ForwardPage()
     {
@@ -75,8 +77,8 @@ public class Panel_Logic : MonoBehaviour
     }
 
     /// <summary>
-    /// A null page falls back to FuckYouItsInfo. Back becomes the prior prefab, and forward is set
-    /// to the page just loaded.
+    /// A null page falls back to FuckYouItsInfo. Back becomes the prior prefab, and forward is
+    /// cleared: only BackPage leaves a page to go forward to.
     /// </summary>
     public void LoadNewPage(GameObject WindowToLaunch)
     {
@@ -86,7 +88,7 @@ public class Panel_Logic : MonoBehaviour
         }
         PreviousPanelObj = StoredPanelPref;
         StoredPanelPref = WindowToLaunch;
-        NextPanelObj = StoredPanelPref;
+        NextPanelObj = null;
 
         Destroy(PanelObj);
         // Removes the first child of ChildReference as well as the current page, so one child is

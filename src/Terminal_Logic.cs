@@ -287,19 +287,18 @@ public class Terminal_Logic : MonoBehaviour
         }
         else if ((PassedIndex < 10) && GrayMode) 
         {
+            GameObject ErrorText = Instantiate(TerminalTextPref, transform.position, Quaternion.identity);
             if (ReminderHolder.DayNumber < 4)
             {
-                // The locked-app messages are never parented, scaled or pivoted, unlike every
-                // other output line. So they appear at the terminal's position and not in the
-                // scrolling list.
-                GameObject ErrorText = Instantiate(TerminalTextPref, transform.position, Quaternion.identity);
                 ErrorText.GetComponent<Text>().text = "ERROR: THIS APPLICATION IS LOCKED.";
             }
             else
             {
-                GameObject ErrorText = Instantiate(TerminalTextPref, transform.position, Quaternion.identity);
                 ErrorText.GetComponent<Text>().text = "ERROR: LOCKED DIRECTORY. ENSURE THIS IS AVAILABLE FOR THE CURRENT USER. USE 'su PASSWORD' COMMAND TO UNLOCK.";
             }
+            ErrorText.transform.SetParent(this.transform);
+            ErrorText.transform.localScale = new Vector3(0.3f, 0.3f, 1);
+            ErrorText.GetComponent<RectTransform>().pivot = new Vector2(0.5f, 0.5f);
         }
         else //other commands
         {

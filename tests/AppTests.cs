@@ -48,14 +48,14 @@ public class AppTests : SceneTest
         link.LaunchWindow();
         Host.Step();
         Assert.Equal("Day2Page(Clone)", Shown(browser));
+        link.ForwardPage();
+        Assert.True(browser.GetComponent<AudioSource>().isPlaying);
         link.BackPage();
         Host.Step();
         Assert.Equal("Day1Page(Clone)", Shown(browser));
         link.ForwardPage();
         Host.Step();
-        Assert.Equal("Day1Page(Clone)", Shown(browser));
-        link.ForwardPage();
-        Assert.True(browser.GetComponent<AudioSource>().isPlaying);
+        Assert.Equal("Day2Page(Clone)", Shown(browser));
         link.WindowsForDays = new GameObject[] { null };
         link.LaunchWindow();
         Host.Step();
@@ -141,19 +141,18 @@ public class AppTests : SceneTest
         Transform first = calendar.transform.GetChild(0), second = calendar.transform.GetChild(1);
         first.GetChild(1).GetComponent<Dropdown>().value = 1;
         first.GetChild(2).GetComponent<Dropdown>().value = 4;
-        first.GetChild(3).GetComponent<InputField>().text = "Call";
+        first.GetChild(3).GetComponent<InputField>().text = "Call at 9:30";
         second.GetChild(2).GetComponent<Dropdown>().value = 2;
-        second.GetChild(3).GetComponent<InputField>().text = "Feed the cat";
         calendar.AddAllRemindersToList();
         Host.Run(0.6f);
         Assert.True(window == null);
         using (BinaryReader saved = new BinaryReader(File.OpenRead(SaveFolder + "/SaveGame/Reminders")))
         {
-            Assert.Equal("1:4:Call,0:2:Feed the cat", saved.ReadString());
+            Assert.Equal("1:4:Call at 9:30,0:2:", saved.ReadString());
         }
         Calendar_Logic again = Calendar(DesktopScene.Window(DesktopScene.WindowInFocus, "Reminders", WindowTypes.Reminder));
         Host.Step();
-        Assert.Equal(new[] { "1:4:Call", "0:2:Feed the cat" }, again.transform.Cast<Transform>().Select(r => r.GetChild(1).GetComponent<Dropdown>().value + ":" + r.GetChild(2).GetComponent<Dropdown>().value + ":" + r.GetChild(3).GetComponent<InputField>().text));
+        Assert.Equal(new[] { "1:4:Call at 9:30", "0:2:" }, again.transform.Cast<Transform>().Select(r => r.GetChild(1).GetComponent<Dropdown>().value + ":" + r.GetChild(2).GetComponent<Dropdown>().value + ":" + r.GetChild(3).GetComponent<InputField>().text));
     }
 
     static GameObject GemWriter(GameObject parent, string name)
@@ -205,6 +204,7 @@ public class AppTests : SceneTest
         Gem_Writer_Logic.GemFlag += app => Flag = app;
         Host.Step();
         writer.TMP_obj.text = string.Join(" ", Enumerable.Repeat("word", words));
+        writer.ShareFile();
         writer.ShareFile();
         Assert.Equal("Gem_Writer", Flag);
         Assert.Equal(writer.TMP_obj.text, ReminderHolder.FanficTxt);

@@ -68,9 +68,7 @@ public class TerminalTests : SceneTest
     public void InGrayModeAnAppIsLocked()
     {
         Terminal.GrayMode = true;
-        Type("~./Applications/Gem_Writer.play");
-        GameObject locked = GameObject.FindGameObjectsWithTag("Untagged").Single(o => o.name == "TerminalText(Clone)" && o.transform.parent == null);
-        Assert.Equal("ERROR: THIS APPLICATION IS LOCKED.", locked.GetComponent<Text>().text);
+        Assert.Equal("ERROR: THIS APPLICATION IS LOCKED.", Type("~./Applications/Gem_Writer.play"));
         Assert.Null(GameObject.Find("Gem_Writer(Clone)"));
         Assert.Equal(">ls   /Alex   /John", Type("ls"));
     }
@@ -130,5 +128,9 @@ public class TerminalTests : SceneTest
         Assert.Equal("Launching text file in Gem Writer...", Type("./John/Documents/other/REMINDER.txt"));
         Host.Step();
         Assert.NotNull(GameObject.Find("REMINDER(Clone)"));
+        Host.Run(2);
+        Assert.Equal("Opening M.Net Chat session for John...", Type("./John/Applications/M.Net_Chat_Session.play"));
+        Host.Step();
+        Assert.NotNull(GameObject.Find("M.Net_Chat(Clone)"));
     }
 }
