@@ -54,6 +54,30 @@ public class DialogueSystemLogic : MonoBehaviour
         Debug.Log("ACTION TRIGGERED: "+action.ToString());
     }
 
+    //Shows an NPC node's speaker and comment, or one option per comment of a player node
+    private void NodeChangeHandler(VD.NodeData data)
+    {
+        foreach (Text option in currentOptions)
+        {
+            Destroy(option.gameObject);
+        }
+        currentOptions.Clear();
+        if (data.isPlayer)
+        {
+            foreach (string comment in data.comments)
+            {
+                Text option = Instantiate(OptionPrefab, PlayerResposePanel).GetComponentInChildren<Text>();
+                option.text = comment;
+                currentOptions.Add(option);
+            }
+        }
+        else
+        {
+            npcName.text = data.tag;
+            npcText.text = data.comments[data.commentIndex];
+        }
+    }
+
     //DATA MANAGEMENT--------------
     public void Begin(VIDE_Assign diagToLoad)
     {
@@ -62,6 +86,7 @@ public class DialogueSystemLogic : MonoBehaviour
 
         //Set up events
         VD.OnActionNode += ActionHandler;
+        VD.OnNodeChange += NodeChangeHandler;
         // Handlers are added on every Begin and removed in EndDialogue; calling Begin twice
         // without ending registers them twice.
         VD.OnEnd += EndDialogue;
@@ -194,6 +219,7 @@ public class DialogueSystemLogic : MonoBehaviour
     {
         //Deregister events
         VD.OnActionNode -= ActionHandler;
+        VD.OnNodeChange -= NodeChangeHandler;
         VD.OnEnd -= EndDialogue;
 
         uiContainer.SetActive(false);

@@ -462,10 +462,11 @@ public class DialogueSystemLogic_Simple : MonoBehaviour
                 StartCoroutine(AskMommyForData(0.1f));
             }
             
-            ChatBubbleCreator(MyData, PassedResponseInt, IsntPauseNode);
             // Subtracting a full unit instead of setting a value guarantees Delay leaves the
-            // -0.9..0 window even when it entered slightly below zero.
+            // -0.9..0 window even when it entered slightly below zero. It comes before the bubble,
+            // which may already set the next node's Delay.
             Delay--;
+            ChatBubbleCreator(MyData, PassedResponseInt, IsntPauseNode);
         }
         else
         {

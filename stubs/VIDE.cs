@@ -33,6 +33,7 @@ namespace VIDE_Data
         public delegate void ActionNodeEvent(int nodeID);
         public delegate void NodeEvent(NodeData data);
         public static event ActionNodeEvent OnActionNode;
+        public static event NodeEvent OnNodeChange;
         public static event NodeEvent OnEnd;
 
         /// <summary>host: the folder that the dialogue files are read from.</summary>
@@ -60,6 +61,7 @@ namespace VIDE_Data
         {
             Current = new VD2();
             Current.BeginDialogue(diagToLoad);
+            OnNodeChange?.Invoke(Current.nodeData);
         }
 
         public static void Next()
@@ -76,6 +78,10 @@ namespace VIDE_Data
             else if (Current.nodeData.IsAction)
             {
                 OnActionNode?.Invoke(Current.nodeData.nodeID);
+            }
+            else
+            {
+                OnNodeChange?.Invoke(Current.nodeData);
             }
         }
 

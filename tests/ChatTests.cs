@@ -84,7 +84,7 @@ public class ChatTests : SceneTest
     {
         OpenChat();
         RunUntil(() => Said("Samuel").Length == 1);
-        Host.Run(0.9f);
+        Host.Run(1.9f);
         Assert.Equal(new[] { "Hey, are you there?" }, Said("Samuel"));
         Host.Run(0.2f);
         Assert.Equal(new[] { "Hey, are you there?", "I found a new song." }, Said("Samuel"));
@@ -160,7 +160,7 @@ public class ChatTests : SceneTest
         Assert.Equal(1, glitch.GetFloat("_DispGlitchOn"));
         Assert.Equal(new Vector2(200, 200), bubbles[2].GetChild(2).GetComponent<RectTransform>().sizeDelta);
         Assert.Equal(0, bubbles[2].GetChild(2).position.x);
-        Host.Run(1.1f);
+        Host.Run(2.1f);
         Assert.Equal("Jenni_StandIn(Clone)", Panel("Andy").ChildPanel.transform.GetChild(3).name);
     }
 
@@ -352,22 +352,28 @@ public class ChatTests : SceneTest
         talk.npcText = DesktopScene.Child(window, "NPC", typeof(Text)).GetComponent<Text>();
         talk.npcName = DesktopScene.Child(window, "Name", typeof(Text)).GetComponent<Text>();
         talk.uiContainer = DesktopScene.Child(window, "UI");
+        talk.PlayerResposePanel = DesktopScene.Child(talk.uiContainer, "Options").transform;
+        talk.OptionPrefab = DesktopScene.Prefab("Option", typeof(Text));
         talk.uiContainer.SetActive(false);
         VIDE_Assign chat = DesktopScene.Child(window, "Assign").AddComponent<VIDE_Assign>();
         chat.assignedDialogue = "Chat";
         Host.Step();
         talk.Begin(chat);
         Assert.True(talk.uiContainer.activeSelf);
-        Assert.Equal("Hey, are you there?", VD.nodeData.comments[VD.nodeData.commentIndex]);
-        Input.PressKey(KeyCode.S);
-        Host.Step();
-        Assert.Equal(0, VD.nodeData.commentIndex);
+        Assert.Equal("Samuel: Hey, are you there?", talk.npcName.text + ": " + talk.npcText.text);
         talk.CallNext();
         Assert.Equal(2, talk.CurrentDelay);
+        Assert.Equal("I found a new song.", talk.npcText.text);
         talk.CallNext();
-        Assert.True(VD.nodeData.isPlayer);
+        Text[] options = talk.PlayerResposePanel.Cast<Transform>().Select(o => o.GetComponent<Text>()).ToArray();
+        Assert.Equal(new[] { "Send it!", "Not now." }, options.Select(o => o.text));
+        Input.PressKey(KeyCode.S);
+        Host.Step();
+        Assert.Equal(new[] { Color.black, Color.blue }, options.Select(o => o.color));
         talk.CallNext();
-        Assert.Equal("Here it is.", VD.nodeData.comments[0]);
+        Assert.Equal("Okay, later then.", talk.npcText.text);
+        Host.Step();
+        Assert.Equal(0, talk.PlayerResposePanel.childCount);
         talk.CallNext();
         Assert.False(talk.uiContainer.activeSelf);
         Assert.False(VD.isActive);
