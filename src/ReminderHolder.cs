@@ -34,8 +34,6 @@ public class ReminderHolder : MonoBehaviour
     public Sprite DollImg;
     public int DollJudgement;
 
-    Dictionary<Sender_ID, Dictionary<int, int>> ContactFlags = new Dictionary<Sender_ID, Dictionary<int, int>>();
-
     void Awake()
     {
         DayNumber = SceneDayNumber;
@@ -91,16 +89,19 @@ public class ReminderHolder : MonoBehaviour
         }
     }
 
-    /// <summary>With LoadOrSave false, keeps a copy of one contact's flags; with true, gives it back.</summary>
+    /// <summary>
+    /// With LoadOrSave false, puts one contact's flags into FlagDatabase as "SENDER_id" (for example
+    /// "LAURA_7"), so that the save writes them beside the story flags. Nothing loads them back into
+    /// a holder, so true does nothing.
+    /// </summary>
     public void SaveOrLoadOneFlagSet(Sender_ID Sender, FlagHolder Holder, bool LoadOrSave)
     {
         if (!LoadOrSave)
         {
-            ContactFlags[Sender] = new Dictionary<int, int>(Holder.FlagDict);
-        }
-        else if (ContactFlags.ContainsKey(Sender))
-        {
-            Holder.FlagDict = new Dictionary<int, int>(ContactFlags[Sender]);
+            foreach (KeyValuePair<int, int> Flag in Holder.FlagDict)
+            {
+                FlagDatabase[Sender + "_" + Flag.Key] = Flag.Value;
+            }
         }
     }
 

@@ -245,10 +245,9 @@ public class ChatTests : SceneTest
         Assert.Single(Said("Samuel"));
         DesktopScene.Child(null, "Power").AddComponent<IconLauncher>().TurnOff();
         Host.Step();
-        FlagHolder given = DesktopScene.Child(null, "Holder").AddComponent<FlagHolder>();
-        DesktopScene.MainCamera.GetComponent<ReminderHolder>().SaveOrLoadOneFlagSet(Sender_ID.LAURA, given, true);
-        Assert.Equal(new[] { 7, 5 }, given.FlagDict.Keys);
         Assert.True(Application.IsQuit);
+        NewRun();
+        Assert.Equal(new[] { "LAURA_5", "LAURA_7", "SAMUEL_0" }, ReminderHolder.FlagDatabase.Keys.OrderBy(k => k));
     }
 
     static IconReveal Reveal(GameObject where, bool sender)
