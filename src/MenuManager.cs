@@ -41,8 +41,8 @@ public class MenuManager : MonoBehaviour
         {
             Destroy(CurrentMenu);
 
-            // Splendid_View, Love_Letter, Dialog and Sound reuse the default bar SMB_0; a type not listed
-            // here leaves CurrentMenu as the destroyed object.
+            // Splendid_View, Love_Letter, Dialog and Sound reuse the default bar SMB_0; a type not
+            // listed here leaves CurrentMenu as the destroyed object.
             switch(PWT)
             {
                 case WindowTypes.File_Manager:
