@@ -85,13 +85,14 @@ public class Calendar_Logic : MonoBehaviour
             StringBuilder line = new StringBuilder();
             foreach (var item in CalEvents)
             {
-                // Produces "a:b:text,a:b:text". Text containing ',' splits its reminder when the
-                // file is read back; a ':' stays in the text.
+                // Produces "a:b:text,a:b:text". A reminder is read back up to the next ',' that
+                // starts another "a:b:", so the text may hold ',' and ':'.
                 line.Append(item.Info[0]).Append(":").Append(item.Info[1]).Append(":").Append(item.Info[2]).Append(',');
             }
             string FlagCheck = line.ToString();
-            // Removes only the trailing separators; an empty list gives an empty string.
-            FlagCheck = FlagCheck.TrimEnd(',');
+            // Removes only the last separator, so a text ending in ',' keeps it; an empty list gives
+            // an empty string.
+            FlagCheck = FlagCheck.Length > 0 ? FlagCheck.Remove(FlagCheck.Length - 1) : FlagCheck;
             return FlagCheck;
         }
 
@@ -100,7 +101,7 @@ public class Calendar_Logic : MonoBehaviour
             string SaveDest = Application.persistentDataPath + "/SaveGame/Reminders";
             if (File.Exists(SaveDest)) {
                 Debug.Log ("Found save file!");
-                FileStream file = File.Open(SaveDest, FileMode.Open);
+                using FileStream file = File.Open(SaveDest, FileMode.Open);
                 BinaryReader br = new BinaryReader(file);
                 FlagConvert = br.ReadString();
                 Debug.Log ("Found Flags: " + FlagConvert);
@@ -110,9 +111,9 @@ public class Calendar_Logic : MonoBehaviour
         }
 
         void FillReminders(string f) {
-            // Reads three fields per reminder, the text last, so it may be empty or hold ':'. For
-            // example, "1:4:Call" gives dropdown values 1 and 4 and the text "Call".
-            foreach (string Reminder in f.Split (new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries)) {
+            // Reads three fields per reminder, the text last, so it may be empty or hold ':' and ','.
+            // For example, "1:4:Call" gives dropdown values 1 and 4 and the text "Call".
+            foreach (string Reminder in System.Text.RegularExpressions.Regex.Split (f, ",(?=[0-9]+:[0-9]+:)").Where(r => r.Length > 0)) {
                 string[] FlagListRaw = Reminder.Split (new char[] { ':' }, 3);
                 GameObject Instance = Instantiate(CalPref, Vector3.zero, Quaternion.identity);
                 Instance.transform.SetParent(transform);

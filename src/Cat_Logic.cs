@@ -148,6 +148,8 @@ public class Cat_Logic : MonoBehaviour
         GameObject.FindGameObjectWithTag("SoundEffects").GetComponent<AudioList>().PlayGivenSound(4);
         Anim.SetInteger ("State", 0);
         Anim.SetInteger("Direction", 0);
+        // The walk starts anew, so the next move sets its direction and stops the idle timer.
+        CurrentDir = 0;
         Debug.Log ("Clicked");
         if (!IsCatChasing) {
             // Starts the idle sequence only when chasing is switched off: after 10 seconds the cat

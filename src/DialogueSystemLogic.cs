@@ -18,10 +18,9 @@ public class DialogueSystemLogic : MonoBehaviour
     public Transform MainChatPanel;
 
     /// <summary>
-    /// Field initialiser runs at construction, so a GameObject named "Canvas" must already exist
-    /// when this component is created.
+    /// Found in Start: the engine forbids scene lookups while it constructs the component.
     /// </summary>
-    private Transform CanvasTransform = GameObject.Find("Canvas").transform;
+    private Transform CanvasTransform;
 
     public Transform PlayerResposePanel;
 
@@ -35,6 +34,7 @@ public class DialogueSystemLogic : MonoBehaviour
     
     private void Start()
     {
+        CanvasTransform = GameObject.Find("Canvas").transform;
         VD.LoadDialogues();
     }
 

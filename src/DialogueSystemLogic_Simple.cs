@@ -367,15 +367,17 @@ public class DialogueSystemLogic_Simple : MonoBehaviour
         {
             PassedResponseInt = 9;
         }                  //The internal
-        // MyData is requested again after 0.1 s, and the bubble is retried 0.2 s later, so the
-        // data request comes first; the direct call below still runs straight away with MyData
-        // unset.
+        // Without MyData, it is requested after 0.1 s and the bubble is made 0.2 s later, so the
+        // data request comes first.
         if (MyData == null)
         {
             StartCoroutine(AskMommyForData(0.1f));
             StartCoroutine(WaitToCreate());
         }
-        ChatBubbleCreator(MyData, PassedResponseInt, true);
+        else
+        {
+            ChatBubbleCreator(MyData, PassedResponseInt, true);
+        }
     }
 
     IEnumerator WaitToCreate()

@@ -408,9 +408,7 @@ public class Doll_Logic : MonoBehaviour
 
         ClockObj.DollImg = Doll;
         
-        // The sprite Doll still points at tex, so destroying it here leaves the icon and HairObj
-        // showing a destroyed texture.
-        DestroyImmediate(tex);
+        // tex is kept: the sprite Doll, the icon and HairObj still show it.
         GCam.enabled = true;
 
     }
@@ -472,13 +470,18 @@ public class Doll_Logic : MonoBehaviour
         NewImgIcon.GetComponent<Image>().sprite = Doll;
 
         // Clearing the camera target before the write lets the main camera draw to the screen
-        // again.
+        // again; the capture's render texture is then freed.
         Camera.main.targetTexture = null;
         RenderTexture.active = null;
+        Destroy(render);
 
         byte[] bytes = screenShot.EncodeToPNG();
-        // The counter is per instance and starts at 0, so a new instance writes over FileName0.png
-        // and the files after it.
+        // The counter is per instance and starts at 0, so it goes past the files already there and
+        // a new instance keeps them.
+        while (File.Exists(Application.persistentDataPath + "/"+FileName + NewFileNumber + ".png"))
+        {
+            NewFileNumber += 1;
+        }
         File.WriteAllBytes(Application.persistentDataPath + "/"+FileName + NewFileNumber + ".png", bytes); 
         NewFileNumber += 1;
 
@@ -533,6 +536,7 @@ public class Doll_Logic : MonoBehaviour
 
         Camera.main.targetTexture = null;
         RenderTexture.active = null;
+        Destroy(render);
 
         GameObject Cameramain = GameObject.FindGameObjectWithTag("MainCamera");
         ReminderHolder ClockObj = Cameramain.GetComponent<ReminderHolder>();

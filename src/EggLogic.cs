@@ -224,6 +224,8 @@ public class EggLogic : MonoBehaviour {
     {
         InMiniGame = false;
         Anim.Play("JumpRight_Evo1");
+        // The idle chain is stopped before restarting, so only one IdleMotion runs at a time.
+        StopAllCoroutines();
         StartCoroutine(IdleMotion());
         BackgroundObj.GetComponent<Image>().sprite = BackgroundImages[0];
         DeactivateAllBubbles();
@@ -241,10 +243,9 @@ public class EggLogic : MonoBehaviour {
         yield return new WaitForSeconds(time);
         if(!HomeOrGame)
         {
-            HomeScreen();
-            // This runs after HomeScreen has started a new IdleMotion, so that new idle chain is
-            // stopped as well.
+            // This runs before HomeScreen starts a new IdleMotion, so that new idle chain goes on.
             StopAllCoroutines();
+            HomeScreen();
         }
         else
         {
@@ -317,6 +318,9 @@ public class EggLogic : MonoBehaviour {
 
     void PlayScreen()
     {
+        // Stopping every coroutine here ends the idle chain and a countdown already running, so
+        // only one countdown and mini game run.
+        StopAllCoroutines();
         TextObj.GetComponent<Text>().enabled = true;
         FriendObj.transform.localPosition = LocationList[2];
         BackgroundObj.GetComponent<Image>().sprite = BackgroundImages[3];

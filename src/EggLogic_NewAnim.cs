@@ -68,13 +68,12 @@ public class EggLogic_NewAnim : MonoBehaviour {
                 FriendObj.GetComponent<Image>().sprite = Animations[0];
             }
             
-            // && binds tighter than ||, so AlreadyPressed only guards the button-1 case. Matching
-            // presses of 2 or 3 are not blocked by it.
-            if(!AlreadyPressed &&
+            // AlreadyPressed guards every button, so a prompt scores only once.
+            if(!AlreadyPressed && (
                 NewButton == 1 && ButtonPressed == 1 ||
                 NewButton == 2 && ButtonPressed == 2 ||
                 NewButton == 3 && ButtonPressed == 3
-            )
+            ))
             {
                 SFXObj.PlayGivenSound(8);
                 GameScore++;
@@ -237,12 +236,12 @@ public class EggLogic_NewAnim : MonoBehaviour {
         HungerCounter++;
         HappinessCounter++;
         // With steps 0.6 s apart, hunger drops once every 50 steps, or about 30 s, and happiness
-        // once every 100 steps, or about 60 s. The >= 0 check lets both values reach -1.
-        if(HungerCounter % 50 == 0 && Hunger >= 0)
+        // once every 100 steps, or about 60 s. The > 0 check stops both values at 0.
+        if(HungerCounter % 50 == 0 && Hunger > 0)
         {
             Hunger--;
         }
-        if(HappinessCounter % 100 == 0 && Happiness >= 0)
+        if(HappinessCounter % 100 == 0 && Happiness > 0)
         {
             Happiness--;
         }
@@ -253,8 +252,9 @@ public class EggLogic_NewAnim : MonoBehaviour {
     {
         DeactivateAllBubbles();
         // Tracker is shared by EatMotion, CheckEmotionMotion, HappyMotion and SadMotion. It steps
-        // through frames 0 to 5, and at 5 the sequence resets it to 0 and the following ++ makes
-        // it 1. Stopping at >= 5 cancels other chains, including this one's own pending step.
+        // through frames 0 to 5, and at 5 the sequence resets it to 0 and ends, so the next one
+        // starts at frame 0. Stopping at >= 5 cancels other chains, including this one's own
+        // pending step.
         if(Tracker >= 5)
         {
             StopAllCoroutines();
@@ -291,7 +291,7 @@ public class EggLogic_NewAnim : MonoBehaviour {
                 FriendObj.GetComponent<Image>().sprite = Animations[14];
                 StartCoroutine(WaitUntilReturn(1.2f, false));
                 Tracker = 0;
-                break;
+                yield break;
         }
         Tracker++;
     }
@@ -373,7 +373,7 @@ public class EggLogic_NewAnim : MonoBehaviour {
                 }
                 StartCoroutine(WaitUntilReturn(1.2f, false));
                 Tracker = 0;
-                break;
+                yield break;
         }
         Tracker++;
     }
@@ -414,10 +414,10 @@ public class EggLogic_NewAnim : MonoBehaviour {
                 FriendObj.GetComponent<Image>().sprite = Animations[5];
                 StartCoroutine(WaitUntilReturn(1.2f, false));
                 Tracker = 0;
-                break;
+                yield break;
         }
-        // Tracker is reset to 0 in case 5, so this check only runs HomeScreen if Tracker arrives
-        // here already at 5.
+        // Case 5 resets Tracker to 0 and ends the motion first, so this check does not run
+        // HomeScreen.
         if(Tracker == 5)
         {
             HomeScreen();
@@ -458,7 +458,7 @@ public class EggLogic_NewAnim : MonoBehaviour {
                 FriendObj.GetComponent<Image>().sprite = Animations[7];
                 StartCoroutine(WaitUntilReturn(1.2f, false));
                 Tracker = 0;
-                break;
+                yield break;
         }
         Tracker++;
     }
@@ -467,8 +467,8 @@ public class EggLogic_NewAnim : MonoBehaviour {
         BackgroundObj.GetComponent<Image>().sprite = BackgroundImages[1];
         BackgroundObj.transform.GetChild(0).gameObject.GetComponent<Image>().enabled = false;
         HungerBubbles[0].transform.parent.transform.parent.gameObject.SetActive(true);
-        // The loops assume 0 <= Happiness <= HappinessBubbles.Length and the same for Hunger. A
-        // win can raise Happiness above that length, and the loop then indexes past the array.
+        // The loops assume 0 <= Happiness <= HappinessBubbles.Length and the same for Hunger; a
+        // win raises Happiness no further than that length.
         for(int a = 0; a < Happiness; a++)
         {
             HappinessBubbles[a].SetActive(true);
@@ -557,7 +557,7 @@ public class EggLogic_NewAnim : MonoBehaviour {
                 SFXObj.PlayGivenSound(9);
                 TextObj.GetComponent<Text>().enabled = true;
                 TextObj.GetComponent<Text>().text = "+ Happy!";
-                Happiness += 3;
+                Happiness = Mathf.Min(Happiness + 3, HappinessBubbles.Length);
                 Weight -= 3;
                 Debug.Log("Enough points");
                 if(GameScore >= 40 && !ReminderHolder.FlagDatabase.ContainsKey("EggRecord"))
@@ -627,7 +627,8 @@ public class EggLogic_NewAnim : MonoBehaviour {
         FriendObj.GetComponent<Image>().sprite = Animations[1];
         FriendObj.transform.localPosition = LocationList[2];
         BackgroundObj.GetComponent<Image>().sprite = BackgroundImages[3];
-        CountdownTimer = 3;
+        // "3" is already shown, so the countdown goes on from 2.
+        CountdownTimer = 2;
         DeactivateAllBubbles();
         MiniGameStart();
     }

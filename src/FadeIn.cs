@@ -70,8 +70,9 @@ public class FadeIn : MonoBehaviour
         }
         if (journey > time)
         {
-            // This also stops any fade-out running on this object.
-            StopAllCoroutines();
+            // Ends only this fade-in, so a fade-out started meanwhile still closes or hides the
+            // window.
+            yield break;
         }
     }
 

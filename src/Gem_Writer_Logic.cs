@@ -100,12 +100,17 @@ public class Gem_Writer_Logic : MonoBehaviour
     }
     void AppendString(string NewFileString, bool SaveOrShare)
     {
-        // The first save or share writes a new numbered file under persistentDataPath; later calls
-        // take the other branch.
-        if (LatestTextFile == null)
+        // The first save, and every share, writes a new numbered file under persistentDataPath;
+        // later saves take the other branch and rewrite the last file.
+        if (LatestTextFile == null || SaveOrShare)
         {
             string TempString = NewFileString;
 
+            // The number goes past the files already there, so a new window or run keeps them.
+            while (File.Exists(Path.Combine(Application.persistentDataPath, NewFileName + NewFileNumber + ".txt")))
+            {
+                NewFileNumber++;
+            }
             string MyPath = Path.Combine(Application.persistentDataPath, NewFileName + NewFileNumber + ".txt");
 
             using (FileStream fs = File.Open(MyPath, FileMode.Create))
@@ -113,12 +118,12 @@ public class Gem_Writer_Logic : MonoBehaviour
             {
                 writer.Write(NewFileString);
             }
-            LatestTextFile = Resources.Load(MyPath) as TextAsset;
 
             // Saving makes a desktop icon that reopens the saved text; sharing stores the text and
             // raises GemFlag instead.
             if (!SaveOrShare)
             {
+                LatestTextFile = new TextAsset(NewFileString);
                 NewDocIcon = Instantiate(IconPrefab, NewFilePosition, Quaternion.identity, GameObject.FindGameObjectWithTag("Canvas").transform);
                 ReminderHolder.DesktopFiles.Add(NewDocIcon);
                 NewDocIcon.transform.localPosition = NewFilePosition;
@@ -145,12 +150,13 @@ public class Gem_Writer_Logic : MonoBehaviour
         }
         else
         {
-            NewWriter = new StreamWriter("Resources/" + NewFileName + (NewFileNumber - 1) + ".txt");
+            NewWriter = new StreamWriter(Path.Combine(Application.persistentDataPath, NewFileName + (NewFileNumber - 1) + ".txt"));
 
             NewWriter.WriteLine(NewFileString);
-            File.WriteAllText("Resources/" + NewFileName + (NewFileNumber - 1) + ".txt", NewFileString);
+            NewWriter.Close();
+            File.WriteAllText(Path.Combine(Application.persistentDataPath, NewFileName + (NewFileNumber - 1) + ".txt"), NewFileString);
 
-            LatestTextFile = Resources.Load(NewFileName + ".txt") as TextAsset;
+            LatestTextFile = new TextAsset(NewFileString);
 
             NewDocIcon.GetComponent<IconLauncher>().TextFileToLaunch = LatestTextFile;
         }

@@ -59,6 +59,15 @@ public class GlitchCamera : MonoBehaviour
         GlitchMaterial.SetFloat("_ColorIntensity", NewCInt); // 0.02f
     }
 
+    void OnDestroy()
+    {
+        // The texture made in Start goes with the main camera, so each scene's copy is freed.
+        if (gameObject.tag == "MainCamera")
+        {
+            Destroy(RText);
+        }
+    }
+
     public void GlitchFadeUp()
     {
         StartIntenisfy = true;

@@ -90,11 +90,10 @@ public class IconLauncher : MonoBehaviour
         {
             ClickTimer();
         }
-        // The cooldown drops by 0.05 per frame rather than by elapsed time. From 2 it takes about
-        // 40 frames to clear, so its real length depends on the frame rate.
+        // The cooldown drops by the elapsed time, so from 2 it lasts two seconds at any frame rate.
         if (WindowLaunchedTimer > 0)
         {
-            WindowLaunchedTimer -= 0.05f;
+            WindowLaunchedTimer -= Time.deltaTime;
         } else
         {
             WindowLaunchedTimer = 0;
@@ -291,7 +290,7 @@ public class IconLauncher : MonoBehaviour
                 // docked at the same spot whatever the spawn point was.
                 CreatedWindow.transform.localPosition = new Vector3(0, 3.8f, 0);
             }
-            else if (ReminderHolder.DayNumber == 9 && WindowToLaunch.name == "Chat_Window_Day4Gray")
+            else if (ReminderHolder.DayNumber == 9 && ChatAlreadyOpen == false && WindowToLaunch.name == "Chat_Window_Day4Gray")
             {
                 Debug.Log("Day4Gray and John Chat not open!");
                 ReminderHolder.ChatOpen = true;
@@ -337,11 +336,12 @@ public class IconLauncher : MonoBehaviour
                     ChatToggleVisibleEvent();
                 }
                 // When a chat is refused, the visibility toggle is raised and the window this
-                // launcher created before is re-docked.
+                // launcher created before is re-docked; nothing is made or titled.
                 if (CreatedWindow != null)
                 {
                     CreatedWindow.transform.localPosition = new Vector3(0, 3.8f, 0);
                 }
+                return;
             }
         }
 
@@ -350,8 +350,7 @@ public class IconLauncher : MonoBehaviour
         // null, so in practice this branch normally runs.
         if (WindowTitle != null && WindowToLaunch.tag != "Neko")
         {
-            // Covers the case where a chat was refused above: a window is still created here so
-            // there is something to title.
+            // A refused chat has returned above, so a window is made here only if none was.
             if(CreatedWindow == null)
             {
                 CreatedWindow = Instantiate(WindowToLaunch, Camera.main.ScreenToWorldPoint(spawnPos), Quaternion.identity);

@@ -91,8 +91,9 @@ public class IconReveal : MonoBehaviour
     void ReceiveRevealEvent()
     {
         // The first reveal happens only on day 1, before the flag exists. The panel button sets
-        // the flag and, after one second, starts the dialogue bubble.
-        if (!ReminderHolder.FlagDatabase.ContainsKey("Pixelle") && ReminderHolder.DayNumber == 1)
+        // the flag and, after one second, starts the dialogue bubble. The icon shows on day 1 even
+        // if the panel's handler ran first and set the flag already.
+        if ((!ReminderHolder.FlagDatabase.ContainsKey("Pixelle") || IconOrPanel == false) && ReminderHolder.DayNumber == 1)
         {
             if(IconOrPanel == false)
             {

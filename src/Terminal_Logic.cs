@@ -188,7 +188,7 @@ public class Terminal_Logic : MonoBehaviour
                         gameObject.GetComponent<IconLauncher>().WindowTitle = CorrectedWindowTitle;
                         gameObject.GetComponent<IconLauncher>().LaunchWindow();
                     }
-                    else if (ReminderHolder.Day4Gray2ndChatOpen == true)
+                    else if (ReminderHolder.Day4Gray2ndChatOpen == true && PrefixText == "./Alex")
                     {
                         // This toggles the existing chat window's visibility instead of opening a
                         // second one.

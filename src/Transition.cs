@@ -429,6 +429,10 @@ public class Transition : MonoBehaviour
         {
             StartFadeToNewDay();
         }
+        else if ((ReminderHolder.DayNumber == 9) && (ReminderHolder.FlagDatabase.ContainsKey("Day4GrayEnd")))
+        {
+            StartFadeToNewDay();
+        }
         else
         {
             GameObject.FindGameObjectWithTag("SoundEffects").GetComponent<AudioList>().PlayGivenSound(7);

@@ -200,6 +200,7 @@ public class WindowMovement : EventTrigger
             // Starting a drag cancels any pending double click.
             FirstTimeClicked = false;
             SecondTimeClicked = false;
+            DoubleClickCountup = 0f;
             DragStarted = true;
         }
     }
@@ -256,6 +257,7 @@ public class WindowMovement : EventTrigger
         SFXObj.PlayGivenSound(0);
         FirstTimeClicked = false;
         SecondTimeClicked = false;
+        DoubleClickCountup = 0f;
     }
 
     

@@ -137,22 +137,24 @@ public class AppTests : SceneTest
         Host.Step();
         calendar.AddNewReminder();
         calendar.AddNewReminder();
+        calendar.AddNewReminder();
         Assert.Equal("Calendar", Flag);
         Transform first = calendar.transform.GetChild(0), second = calendar.transform.GetChild(1);
         first.GetChild(1).GetComponent<Dropdown>().value = 1;
         first.GetChild(2).GetComponent<Dropdown>().value = 4;
-        first.GetChild(3).GetComponent<InputField>().text = "Call at 9:30";
+        first.GetChild(3).GetComponent<InputField>().text = "Call Ann, at 9:30";
         second.GetChild(2).GetComponent<Dropdown>().value = 2;
+        calendar.transform.GetChild(2).GetChild(3).GetComponent<InputField>().text = "Milk, eggs,";
         calendar.AddAllRemindersToList();
         Host.Run(0.6f);
         Assert.True(window == null);
         using (BinaryReader saved = new BinaryReader(File.OpenRead(SaveFolder + "/SaveGame/Reminders")))
         {
-            Assert.Equal("1:4:Call at 9:30,0:2:", saved.ReadString());
+            Assert.Equal("1:4:Call Ann, at 9:30,0:2:,0:0:Milk, eggs,", saved.ReadString());
         }
         Calendar_Logic again = Calendar(DesktopScene.Window(DesktopScene.WindowInFocus, "Reminders", WindowTypes.Reminder));
         Host.Step();
-        Assert.Equal(new[] { "1:4:Call at 9:30", "0:2:" }, again.transform.Cast<Transform>().Select(r => r.GetChild(1).GetComponent<Dropdown>().value + ":" + r.GetChild(2).GetComponent<Dropdown>().value + ":" + r.GetChild(3).GetComponent<InputField>().text));
+        Assert.Equal(new[] { "1:4:Call Ann, at 9:30", "0:2:", "0:0:Milk, eggs," }, again.transform.Cast<Transform>().Select(r => r.GetChild(1).GetComponent<Dropdown>().value + ":" + r.GetChild(2).GetComponent<Dropdown>().value + ":" + r.GetChild(3).GetComponent<InputField>().text));
     }
 
     static GameObject GemWriter(GameObject parent, string name)
@@ -164,11 +166,12 @@ public class AppTests : SceneTest
         writer.TextObj = DesktopScene.Child(window, "Text").GetComponent<RectTransform>();
         writer.ScrollBarObj = DesktopScene.Child(window, "Scrollbar", typeof(Scrollbar)).GetComponent<Scrollbar>();
         writer.NewFileName = "Story";
+        window.GetComponent<WindowMovement_Helper>().ChildReference = writer.TMP_obj.gameObject;
         return window;
     }
 
     [Fact]
-    public void TheGemWriterCountsWordsAndSavesEachFileWithAnIcon()
+    public void TheGemWriterCountsWordsAndSavesItsFileWithAnIcon()
     {
         Gem_Writer_Logic writer = GemWriter(DesktopScene.WindowInFocus, "Gem").GetComponent<Gem_Writer_Logic>();
         writer.IconPrefab = DesktopScene.Prefab("DocIcon", typeof(IconLauncher));
@@ -179,19 +182,21 @@ public class AppTests : SceneTest
         Input.PressKey(KeyCode.Space);
         Host.Step();
         Assert.Equal("Words: 4", writer.WordCountObj.text);
+        File.WriteAllText(SaveFolder + "/Story0.txt", "Kept");
         writer.SaveFile();
+        Assert.Equal("Once upon  a\ntime", File.ReadAllText(SaveFolder + "/Story1.txt"));
         writer.TMP_obj.text = "The end";
         writer.SaveFile();
-        Assert.Equal("Once upon  a\ntime", File.ReadAllText(SaveFolder + "/Story0.txt"));
-        Assert.Equal("The end", File.ReadAllText(SaveFolder + "/Story1.txt"));
-        Assert.Equal(2, DesktopScene.Icons.transform.childCount);
-        Assert.Equal(2, ReminderHolder.DesktopFiles.Count);
+        Assert.Equal(new[] { "Kept", "The end" }, new[] { "Story0", "Story1" }.Select(f => File.ReadAllText(SaveFolder + "/" + f + ".txt")));
+        Assert.False(File.Exists(SaveFolder + "/Story2.txt"));
+        Assert.Equal(1, DesktopScene.Icons.transform.childCount);
+        Assert.Single(ReminderHolder.DesktopFiles);
         IconLauncher icon = DesktopScene.Icons.transform.GetChild(0).GetComponent<IconLauncher>();
         Host.Step();
         icon.OnLauncherClick();
         icon.OnLauncherClick();
         Host.Step();
-        Assert.Equal("Once upon  a\ntime", GameObject.Find("Gem_Window(Clone)").GetComponent<Gem_Writer_Logic>().TMP_obj.text);
+        Assert.Equal("The end", GameObject.Find("Gem_Window(Clone)").GetComponent<Gem_Writer_Logic>().TMP_obj.text);
     }
 
     [Theory]

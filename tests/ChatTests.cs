@@ -229,6 +229,10 @@ public class ChatTests : SceneTest
     public void FlagTriggersMakeTheTargetsNextBubbleAndTheSaveKeepsEachContactsFlags()
     {
         OpenChat("Wait");
+        Host.Run(0.3f);
+        Panel("Laura").GetComponent<FlagHolder>().TriggerNextBubble_John(0);
+        Host.Run(0.3f);
+        Assert.Equal(new[] { "Hi, I'm new here" }, Said("John"));
         RunUntil(() => Names.All(n => Panel(n).MyData != null));
         FlagHolder laura = Panel("Laura").GetComponent<FlagHolder>();
         laura.TriggerNextBubble_Jenni(0);
@@ -263,13 +267,13 @@ public class ChatTests : SceneTest
     public void PixelleIsRevealedOnDayOneAndHerWindowLaunchedAfter()
     {
         ReminderHolder.DayNumber = 1;
+        OpenChat("Wait");
         GameObject icon = DesktopScene.Child(DesktopScene.Icons, "Pixelle_Icon", typeof(CanvasGroup));
         icon.GetComponent<CanvasGroup>().alpha = 0;
         Reveal(icon, true);
         GameObject link = DesktopScene.Child(DesktopScene.Canvas, "Secret_Link");
         link.AddComponent<IconLauncher>().WindowToLaunch = DesktopScene.Window(null, "Pixelle_Window", WindowTypes.Dialog);
         IconReveal client = Reveal(link, false);
-        OpenChat("Wait");
         Host.Run(6);
         client.SendRevealEvent();
         Assert.Equal(1, icon.GetComponent<CanvasGroup>().alpha);

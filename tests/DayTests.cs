@@ -231,6 +231,7 @@ public class DayTests : SceneTest
     [InlineData(1, "Day1End", true)]
     [InlineData(2, "Day1End", false)]
     [InlineData(4, "Day4End", true)]
+    [InlineData(9, "Day4GrayEnd", true)]
     public void TheDayEndsOnlyWithItsEndFlagAndIsSavedEitherWay(int day, string flag, bool ends)
     {
         ReminderHolder.FlagDatabase.Add(flag, 1);

@@ -53,6 +53,9 @@ public class DesktopTests : SceneTest
         Transform sent = Focused().Single(w => Title(w) == "Letter");
         Assert.Equal("Andy", sent.Find("Sender").GetComponent<Text>().text);
         Assert.Equal("Alex", sent.Find("Recipient").GetComponent<Text>().text);
+        letter.WindowCloser();
+        Host.Run(0.6f);
+        Assert.True(sent == null);
     }
 
     [Fact]
@@ -60,7 +63,7 @@ public class DesktopTests : SceneTest
     {
         IconLauncher chat = Icon(DesktopScene.Window(null, "Chat_Window", WindowTypes.Chat), "Chat");
         DoubleClick(chat);
-        Host.Run(1);
+        Host.Run(2);
         GameObject window = GameObject.FindGameObjectsWithTag("Window").Single();
         Assert.True(ReminderHolder.ChatOpen);
         Assert.Equal(new Vector3(0, 3.8f, 0), window.transform.localPosition);
@@ -76,11 +79,14 @@ public class DesktopTests : SceneTest
     public void DayNineOpensTheTwoNamedChats()
     {
         ReminderHolder.DayNumber = 9;
-        DoubleClick(Icon(DesktopScene.Window(null, "Chat_Window_Day4Gray", WindowTypes.Chat), "John"));
+        IconLauncher john = Icon(DesktopScene.Window(null, "Chat_Window_Day4Gray", WindowTypes.Chat), "John");
+        DoubleClick(john);
         DoubleClick(Icon(DesktopScene.Window(null, "Chat_Window_Day4Laguna", WindowTypes.Chat), "Alex"));
         DoubleClick(Icon(DesktopScene.Window(null, "Chat_Window", WindowTypes.Chat), "Other"));
+        Host.Run(2.1f);
+        DoubleClick(john);
         Host.Step();
-        Assert.Equal(new[] { "John", "Millenium Net Chat [ERROR!]", "Other" }, GameObject.FindGameObjectsWithTag("Window").Select(w => Title(w.transform)));
+        Assert.Equal(new[] { "John", "Millenium Net Chat [ERROR!]" }, GameObject.FindGameObjectsWithTag("Window").Select(w => Title(w.transform)));
         Assert.True(ReminderHolder.Day4Gray2ndChatOpen);
     }
 

@@ -13,7 +13,7 @@ public class ToyTests : SceneTest
 
     Doll_Logic Doll()
     {
-        GameObject camera = DesktopScene.Tagged(DesktopScene.Child(null, "Texture_Camera", typeof(SimpleCRT)), "TextureCamera");
+        GameObject camera = DesktopScene.Tagged(DesktopScene.Child(null, "Texture_Camera", typeof(SimpleCRT), typeof(Camera)), "TextureCamera");
         camera.AddComponent<GlitchCamera>().GlitchMaterial = new Material();
         GameObject window = DesktopScene.Window(DesktopScene.WindowInFocus, "Doll_Window", WindowTypes.Doll_Atelier);
         GameObject doll = DesktopScene.Child(window.transform.Find("Window_Main").gameObject, "Doll");
@@ -91,7 +91,7 @@ public class ToyTests : SceneTest
     [Fact]
     public void SavingTheDollWritesNumberedPicturesWithDesktopIcons()
     {
-        Doll();
+        Doll_Logic doll = Doll();
         IconLauncher save = DollBarButton("Save");
         Host.Step();
         save.SaveFile();
@@ -107,6 +107,11 @@ public class ToyTests : SceneTest
         Assert.Equal(new[] { "My doll", "My doll" }, DesktopScene.Icons.transform.Cast<Transform>().Select(i => i.GetChild(0).GetComponent<Text>().text));
         Assert.NotNull(DesktopScene.Icons.transform.GetChild(0).GetComponent<IconLauncher>().ImageFileToLaunch);
         Assert.Equal(2, ReminderHolder.DesktopFiles.Count);
+        Application.dataPath = SaveFolder + "/";
+        Added<GlitchCamera>(DesktopScene.MainCamera, g => { g.GlitchMaterial = new Material(); g.OtherCam = GameObject.Find("Texture_Camera").GetComponent<Camera>(); });
+        doll.StartCoroutine(doll.NeoScreenshot());
+        Host.Run(0.1f);
+        Assert.True(doll.HairObj.sprite.texture != null);
     }
 
     [Theory]
@@ -151,7 +156,7 @@ public class ToyTests : SceneTest
             typeof(T).GetField("BackgroundImages").SetValue(egg, Sprites("Background", 4));
             typeof(T).GetField("BackgroundObj").SetValue(egg, background);
             typeof(T).GetField("HungerBubbles").SetValue(egg, Enumerable.Range(0, 5).Select(x => hidden(hunger, "Hunger" + x)).ToArray());
-            typeof(T).GetField("HappinessBubbles").SetValue(egg, Enumerable.Range(0, 9).Select(x => hidden(happy, "Happy" + x)).ToArray());
+            typeof(T).GetField("HappinessBubbles").SetValue(egg, Enumerable.Range(0, 5).Select(x => hidden(happy, "Happy" + x)).ToArray());
             typeof(T).GetField("TextObj").SetValue(egg, DesktopScene.Child(toy, "Text", typeof(Text)));
             typeof(T).GetField("LocationList").SetValue(egg, Enumerable.Range(0, 5).Select(x => new Vector3(x * 10, 0, 0)).ToArray());
             typeof(T).GetField("FriendObj").SetValue(egg, DesktopScene.Child(toy, "Friend", typeof(Animator), typeof(Image)));
@@ -166,16 +171,19 @@ public class ToyTests : SceneTest
     static GameObject[] Bubbles(object egg, string field) { return (GameObject[])egg.GetType().GetField(field).GetValue(egg); }
     static int Field(object egg, string field) { return (int)egg.GetType().GetField(field, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(egg); }
 
-    /// <summary>Answers each prompt of the mini game with the button it shows, then lets the round time out.</summary>
-    static void PlayRound(MonoBehaviour egg, int right)
+    /// <summary>Answers each prompt of the mini game with the button it shows, pressed so many times, then lets the round time out.</summary>
+    static void PlayRound(MonoBehaviour egg, int right, int presses = 1)
     {
         GameObject[] prompts = Bubbles(egg, "HungerBubbles");
         for (int x = 0; x < right; x++)
         {
             RunUntil(() => prompts.Skip(1).Take(3).Any(p => p.activeSelf));
             int prompt = Array.FindIndex(prompts, 1, 3, p => p.activeSelf);
-            egg.GetType().GetMethod("Button" + prompt).Invoke(egg, null);
-            Host.Step();
+            for (int press = 0; press < presses; press++)
+            {
+                egg.GetType().GetMethod("Button" + prompt).Invoke(egg, null);
+                Host.Step();
+            }
         }
         Host.Run(2);
     }
@@ -205,6 +213,8 @@ public class ToyTests : SceneTest
         Assert.Equal("Munch_Evo1", egg.FriendObj.GetComponent<Animator>().CurrentState);
         Host.Run(3.6f);
         Assert.Equal("Background0", egg.BackgroundObj.GetComponent<Image>().sprite.name);
+        Vector3[] walk = Enumerable.Range(0, 4).Select(x => { Host.Run(0.6f); return egg.FriendObj.transform.localPosition; }).ToArray();
+        Assert.True(walk.Distinct().Count() > 1);
         egg.Button1();
         egg.Button1();
         egg.Button2();
@@ -220,6 +230,8 @@ public class ToyTests : SceneTest
         Host.Step();
         egg.Button1();
         egg.Button1();
+        egg.Button2();
+        Host.Run(0.5f);
         egg.Button2();
         Host.Run(1.05f);
         Assert.Equal("3", egg.TextObj.GetComponent<Text>().text);
@@ -278,16 +290,22 @@ public class ToyTests : SceneTest
     [InlineData(10, "+ Happy!", false)]
     [InlineData(40, "+ Happy!", true)]
     [InlineData(9, "9", false)]
-    public void TheStatEggsRoundMakesItHappyFromTenAndRecordsForty(int right, string text, bool record)
+    [InlineData(9, "9", false, 2)]
+    public void TheStatEggsRoundMakesItHappyFromTenAndRecordsForty(int right, string text, bool record, int presses = 1)
     {
         EggLogic_NewAnim egg = Egg<EggLogic_NewAnim>(true);
         Host.Step();
         egg.Button1();
         egg.Button1();
         egg.Button2();
-        PlayRound(egg, right);
+        PlayRound(egg, right, presses);
         Assert.Equal(text, egg.TextObj.GetComponent<Text>().text);
         Assert.Equal(record, ReminderHolder.FlagDatabase.ContainsKey("EggRecord"));
+        RunUntil(() => egg.BackgroundObj.GetComponent<Image>().sprite.name == "Background0");
+        egg.Button1();
+        egg.Button1();
+        egg.Button2();
+        Assert.Equal(text == "+ Happy!" ? 5 : 3, egg.HappinessBubbles.Count(b => b.activeSelf));
     }
 
     static Cat_Logic Cat()

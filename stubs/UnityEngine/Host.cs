@@ -128,7 +128,27 @@ namespace UnityEngine
 
         internal static IEnumerable<GameObject> Scene()
         {
+            if (Constructing)
+            {
+                throw new InvalidOperationException("Find is not allowed to be called from a MonoBehaviour constructor (or instance field initializer), call it in Awake or Start instead.");
+            }
             return AllObjects.Where(g => g.Live);
+        }
+
+        static bool Constructing;
+
+        /// <summary>As in Unity, a script's constructor and field initialisers may not look up the scene.</summary>
+        static Component Construct(Type type)
+        {
+            Constructing = true;
+            try
+            {
+                return (Component)Activator.CreateInstance(type, true);
+            }
+            finally
+            {
+                Constructing = false;
+            }
         }
 
         /// <summary>Calls a message method, public or not, and logs what it throws.</summary>
@@ -219,6 +239,7 @@ namespace UnityEngine
                 ChangeTree(g, () => tree.ForEach(x => x.Destroyed = true));
                 foreach (GameObject x in tree)
                 {
+                    x.Components.OfType<Behaviour>().Where(b => b.Awoken).ToList().ForEach(b => Send(b, "OnDestroy"));
                     x.Components.ForEach(c => c.Destroyed = true);
                     AllObjects.Remove(x);
                 }
@@ -234,6 +255,10 @@ namespace UnityEngine
                     Send(b, "OnDisable");
                     StopRoutines(b);
                 }
+                if (c is Behaviour d && d.Awoken)
+                {
+                    Send(d, "OnDestroy");
+                }
                 c.Destroyed = true;
                 c.gameObject.Components.Remove(c);
             }
@@ -245,7 +270,7 @@ namespace UnityEngine
 
         internal static Component NewComponent(Type type, GameObject owner)
         {
-            Component c = (Component)Activator.CreateInstance(type, true);
+            Component c = Construct(type);
             c.Owner = owner;
             if (!IsEngineType(type))
             {
@@ -337,7 +362,7 @@ namespace UnityEngine
             to.pivot = from.pivot;
             foreach (Component c in source.Components.Where(c => !(c is Transform) && !c.Destroyed))
             {
-                Component n = (Component)Activator.CreateInstance(c.GetType(), true);
+                Component n = Construct(c.GetType());
                 n.Owner = copy;
                 if (c is Behaviour b)
                 {
