@@ -150,11 +150,12 @@ public class Gem_Writer_Logic : MonoBehaviour
         }
         else
         {
-            NewWriter = new StreamWriter(Path.Combine(Application.persistentDataPath, NewFileName + (NewFileNumber - 1) + ".txt"));
+            string MyPath = Path.Combine(Application.persistentDataPath, NewFileName + (NewFileNumber - 1) + ".txt");
+            NewWriter = new StreamWriter(MyPath);
 
             NewWriter.WriteLine(NewFileString);
             NewWriter.Close();
-            File.WriteAllText(Path.Combine(Application.persistentDataPath, NewFileName + (NewFileNumber - 1) + ".txt"), NewFileString);
+            File.WriteAllText(MyPath, NewFileString);
 
             LatestTextFile = new TextAsset(NewFileString);
 
