@@ -58,7 +58,7 @@ public class Terminal_Logic : MonoBehaviour
     {
         if (ParentWindow.isInFocus && Input.GetKeyDown(KeyCode.Return))
         {
-            var EnteredText = InputFieldObj.GetComponent<InputField>().text.ToString();
+            var EnteredText = InputFieldObj.GetComponent<InputField>().text;
             // Only the first matching prefix wins, checked in this order. A "~." or "./Alex" or
             // "./John" prefix is stripped and remembered in PrefixText, so the rest of the line is
             // what gets looked up in ExecutableCodes. Input of exactly two or six characters

@@ -47,14 +47,14 @@ public class WindowMovement : EventTrigger
     // Start is called before the first frame update
     void Start()
     {
-        HelperObj = this.transform.GetComponent<WindowMovement_Helper>() as WindowMovement_Helper;
+        HelperObj = this.transform.GetComponent<WindowMovement_Helper>();
         WindowMainObj = this.transform.Find("Window_Main").gameObject;
         HelperObj.SMBObj = GameObject.FindGameObjectWithTag("SMB").gameObject;
         CanvasTransform = GameObject.Find("Canvas").transform;
         CanvasWHTransform = GameObject.Find("Window_Holder").transform;
         CanvasWIFTransform = GameObject.Find("Window_In_Focus").transform;
 
-        SFXObj = GameObject.FindGameObjectWithTag("SoundEffects").GetComponent<AudioList>() as AudioList;
+        SFXObj = GameObject.FindGameObjectWithTag("SoundEffects").GetComponent<AudioList>();
         SFXObj.PlayGivenSound(1);
 
         // A new window takes focus as soon as it is made. A launcher or a copied window may have
@@ -284,7 +284,7 @@ public class WindowMovement : EventTrigger
         this.gameObject.transform.transform.SetParent(CanvasWIFTransform, true);
         if (HelperObj == null)
         {
-            HelperObj = this.transform.GetComponent<WindowMovement_Helper>() as WindowMovement_Helper;
+            HelperObj = this.transform.GetComponent<WindowMovement_Helper>();
             HelperObj.SMBObj = GameObject.FindGameObjectWithTag("SMB").gameObject;
         }
         HelperObj.SMBObj.GetComponent<MenuManager>().SystemMenuChanger(this.gameObject);
@@ -317,7 +317,7 @@ public class WindowMovement : EventTrigger
 
     public void IncrementNotificationCounter()
     {
-        HelperObj = this.transform.GetComponent<WindowMovement_Helper>() as WindowMovement_Helper;
+        HelperObj = this.transform.GetComponent<WindowMovement_Helper>();
 
         if (!HelperObj.NotificationBubbleObj.activeSelf)
         {
