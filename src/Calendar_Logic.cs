@@ -51,7 +51,6 @@ public class Calendar_Logic : MonoBehaviour
     }
 
     public void AddAllRemindersToList() {
-        GameObject CanvasObj = GameObject.FindGameObjectWithTag("MainCamera");
         Debug.Log ("Childcount: " + gameObject.transform.childCount);
         List<Calendar_Event> ReminderEntries = new List<Calendar_Event>();
         // Every child is assumed to be a reminder with two Dropdowns at indices 1 and 2 and an

@@ -1090,7 +1090,6 @@ public class DialogueSystemLogic_Simple : MonoBehaviour
             StartCoroutine(AskMommyForData(0.1f));
         }
 
-        VIDE_Data.VD2.NodeData data = MyData.nodeData;
         // The comment index has to be set before the bubble is built, because ChatBubbleCreator
         // and the flag, media and branch readers look at the chosen comment.
         MyData.nodeData.commentIndex = 0;       //Responses begin at 0, so the first index should read as hardcoded 0
@@ -1105,7 +1104,6 @@ public class DialogueSystemLogic_Simple : MonoBehaviour
             StartCoroutine(AskMommyForData(0.1f));
         }
 
-        VIDE_Data.VD2.NodeData data = MyData.nodeData;
         MyData.nodeData.commentIndex = 1;
         HideButtons(false);
 
@@ -1118,7 +1116,6 @@ public class DialogueSystemLogic_Simple : MonoBehaviour
             StartCoroutine(AskMommyForData(0.1f));
         }
 
-        VIDE_Data.VD2.NodeData data = MyData.nodeData;
         MyData.nodeData.commentIndex = 2;
         HideButtons(false);
 

@@ -375,7 +375,6 @@ public class Doll_Logic : MonoBehaviour
         //FIND TEXTURE CAMERA, TAKE SCREENSHOT OF SCREEN
         GameObject emptycam = GameObject.FindGameObjectWithTag("TextureCamera");
         RenderTexture tmpRT = emptycam.GetComponent<Camera>().targetTexture;
-        RectTransform RTrans = this.gameObject.GetComponent<RectTransform>();
         Rect WholeScreen = new Rect(0,0, 800, 600);
         Texture2D tex = new Texture2D(Screen.width, Screen.height, TextureFormat.RGB24, false);
         // Saves and restores the active render texture around the read so other rendering is not
@@ -443,7 +442,6 @@ public class Doll_Logic : MonoBehaviour
          RenderTexture render = new RenderTexture(800, 600, 24, RenderTextureFormat.ARGB32);
        
         Texture2D screenShot = new Texture2D(450, 425, TextureFormat.ARGB32, true);
-        RectTransform RTrans = this.gameObject.GetComponent<RectTransform>();
         screenShot.wrapMode = TextureWrapMode.Clamp;
         Camera.main.targetTexture = render;
         Camera.main.Render();
@@ -604,19 +602,16 @@ public class Doll_Logic : MonoBehaviour
                 result += 2;
             }
             else if(h == Head[1]) { result += 1; }
-            else { result = result; }
 
             if(t == Torso[0]) {
                 result += 2;
             }
             else if(t == Torso[1]) { result += 1; }
-            else { result = result; }
 
             if(b == Bottom[0]) {
                 result += 2;
             }
             else if(b == Bottom[1]) { result += 1; }
-            else { result = result; }
 
             if(result >= 5)
             {

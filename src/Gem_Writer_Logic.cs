@@ -104,8 +104,6 @@ public class Gem_Writer_Logic : MonoBehaviour
         // later saves take the other branch and rewrite the last file.
         if (LatestTextFile == null || SaveOrShare)
         {
-            string TempString = NewFileString;
-
             // The number goes past the files already there, so a new window or run keeps them.
             while (File.Exists(Path.Combine(Application.persistentDataPath, NewFileName + NewFileNumber + ".txt")))
             {
@@ -131,7 +129,7 @@ public class Gem_Writer_Logic : MonoBehaviour
                 NewDocIcon.GetComponent<RectTransform>().pivot = new Vector2(0.5f, 0f);
                 NewDocIcon.transform.GetChild(0).GetComponent<Text>().text = NewFileName;
                 NewDocIcon.GetComponent<IconLauncher>().WindowTitle = NewFileName;
-                NewDocIcon.GetComponent<IconLauncher>().TextStringToLaunch = TempString;
+                NewDocIcon.GetComponent<IconLauncher>().TextStringToLaunch = NewFileString;
 
                 IconSpawnParent = GameObject.FindGameObjectWithTag("DesktopIconPanel");
 
@@ -141,7 +139,7 @@ public class Gem_Writer_Logic : MonoBehaviour
             }
             else
             {
-                ReminderHolder.FanficTxt = TempString;
+                ReminderHolder.FanficTxt = NewFileString;
                 GemFlag("Gem_Writer");
             }
             // Incremented after writing, so the later branch reaches the last file with
