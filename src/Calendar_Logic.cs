@@ -56,14 +56,14 @@ public class Calendar_Logic : MonoBehaviour
         // Every child is assumed to be a reminder with two Dropdowns at indices 1 and 2 and an
         // InputField at index 3.
         foreach (Transform Child in gameObject.transform) {
-            Calendar_Event JSONObj = new Calendar_Event() ;
+            Calendar_Event ReminderEntry = new Calendar_Event() ;
             Debug.Log (Child.GetChild(1).name);
-            JSONObj.Info[0] = Child.GetChild(1).GetComponent<Dropdown>().value.ToString();
+            ReminderEntry.Info[0] = Child.GetChild(1).GetComponent<Dropdown>().value.ToString();
             Debug.Log (Child.GetChild(2).name);
-            JSONObj.Info[1] = Child.GetChild(2).GetComponent<Dropdown>().value.ToString();
+            ReminderEntry.Info[1] = Child.GetChild(2).GetComponent<Dropdown>().value.ToString();
             Debug.Log (Child.GetChild(3).name);
-            JSONObj.Info[2] = Child.GetChild(3).GetComponent<InputField>().text;
-            ReminderEntries.Add(JSONObj);
+            ReminderEntry.Info[2] = Child.GetChild(3).GetComponent<InputField>().text;
+            ReminderEntries.Add(ReminderEntry);
         }
         string LineToConvert = GetLine(ReminderEntries);
 
@@ -88,23 +88,23 @@ public class Calendar_Logic : MonoBehaviour
                 // starts another "a:b:", so the text may hold ',' and ':'.
                 line.Append(item.Info[0]).Append(":").Append(item.Info[1]).Append(":").Append(item.Info[2]).Append(',');
             }
-            string FlagCheck = line.ToString();
+            string ReminderLine = line.ToString();
             // Removes only the last separator, so a text ending in ',' keeps it; an empty list gives
             // an empty string.
-            FlagCheck = FlagCheck.Length > 0 ? FlagCheck.Remove(FlagCheck.Length - 1) : FlagCheck;
-            return FlagCheck;
+            ReminderLine = ReminderLine.Length > 0 ? ReminderLine.Remove(ReminderLine.Length - 1) : ReminderLine;
+            return ReminderLine;
         }
 
         public void ConvertFileToString () {
-            string FlagConvert;
+            string ReminderLine;
             string SaveDest = Application.persistentDataPath + "/SaveGame/Reminders";
             if (File.Exists(SaveDest)) {
                 Debug.Log ("Found save file!");
                 using FileStream file = File.Open(SaveDest, FileMode.Open);
                 BinaryReader br = new BinaryReader(file);
-                FlagConvert = br.ReadString();
-                Debug.Log ("Found Flags: " + FlagConvert);
-                FillReminders(FlagConvert);
+                ReminderLine = br.ReadString();
+                Debug.Log ("Found Flags: " + ReminderLine);
+                FillReminders(ReminderLine);
                 file.Close();
             }
         }
@@ -113,18 +113,18 @@ public class Calendar_Logic : MonoBehaviour
             // Reads three fields per reminder, the text last, so it may be empty or hold ':' and ','.
             // For example, "1:4:Call" gives dropdown values 1 and 4 and the text "Call".
             foreach (string Reminder in System.Text.RegularExpressions.Regex.Split (f, ",(?=[0-9]+:[0-9]+:)").Where(r => r.Length > 0)) {
-                string[] FlagListRaw = Reminder.Split (new char[] { ':' }, 3);
+                string[] ReminderFields = Reminder.Split (new char[] { ':' }, 3);
                 GameObject Instance = Instantiate(CalPref, Vector3.zero, Quaternion.identity);
                 Instance.transform.SetParent(transform);
                 Instance.transform.localScale = Vector3.one;
-                string AMstring = FlagListRaw[0];
-                string DayString = FlagListRaw[1];
-                string IDToApply = FlagListRaw[2];
+                string AMstring = ReminderFields[0];
+                string DayString = ReminderFields[1];
+                string ReminderText = ReminderFields[2];
                 int AMOrPos = Int32.Parse (AMstring);
                 int DayNum = Int32.Parse (DayString);
                 Instance.transform.GetChild(1).GetComponent<Dropdown>().value = AMOrPos;
                 Instance.transform.GetChild(2).GetComponent<Dropdown>().value = DayNum;
-                Instance.transform.GetChild(3).GetComponent<InputField>().text = IDToApply;
+                Instance.transform.GetChild(3).GetComponent<InputField>().text = ReminderText;
             }
         }
     IEnumerator WaitToClose() {
