@@ -168,7 +168,7 @@ public class Gem_Writer_Logic : MonoBehaviour
         WordCountObj.text = "Words: " + mc.Count.ToString();
     }
 
-    void FanficAssessment(string TempString)
+    void FanficAssessment(string FanficText)
     {
         System.Text.RegularExpressions.MatchCollection mc = System.Text.RegularExpressions.Regex.Matches(TMP_obj.text, @"[\S]+");
         int WordCount = mc.Count;
