@@ -243,8 +243,8 @@ public class EggLogic : MonoBehaviour {
         yield return new WaitForSeconds(time);
         if(!HomeOrGame)
         {
-            // This runs before HomeScreen starts a new IdleMotion, so that new idle chain goes on.
-            StopAllCoroutines();
+            // HomeScreen stops every coroutine before it starts a new IdleMotion, so that new idle
+            // chain goes on.
             HomeScreen();
         }
         else
