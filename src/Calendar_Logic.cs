@@ -105,7 +105,6 @@ public class Calendar_Logic : MonoBehaviour
                 ReminderLine = br.ReadString();
                 Debug.Log ("Found Flags: " + ReminderLine);
                 FillReminders(ReminderLine);
-                file.Close();
             }
         }
 
